@@ -7,13 +7,7 @@ namespace MelriNo.Recording.Forms
   using MelriNo.Graphic;
   using MelriNo.Recording;
   using MelriNo.Recording.Presentation;
-  using MelriNo.Recording.Presentation.ColorManager;
-  using MelriNo.Recording.Presentation.FileImportExport.Export;
-  using MelriNo.Recording.Presentation.FileImportExport.Import;
-  using MelriNo.Recording.Presentation.XYGraphic;
   using MelriNo.Recording.View;
-  using Setup;
-  using Setup.Hicom;
 
   /// <summary>
   /// Dialog that draws its own header and data rows into a picture box, scrolled by a separate

@@ -20,7 +20,7 @@ namespace MelriNo.Recording.Forms {
 			// This form always shows the first view of the recording.
 			recordingView = recording.ViewManager[0];
 
-			graphicView = new FormsGraphicViewClass(pictureBox, null, recordingView);
+			graphicView = new FormsGraphicViewClass(pictureBox, new PictureBox(), recordingView);
 			graphicView.SetGraphicTool(graphicTool.Mode);
 
 			UpdateFormText();

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 
 using MelriNo;
-using MelriNo.ComponentModel;
-using MelriNo.ComponentModel.BaseTypes;
 using MelriNo.Forms;
 using MelriNo.Io;
 

@@ -459,5 +459,258 @@ namespace MelriNo.Recording.Pdf.Forms
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create.
+        /// </summary>
+        internal static string ButtonCreate
+        {
+            get
+            {
+                return ResourceManager.GetString("ButtonCreate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Comment.
+        /// </summary>
+        internal static string Comment
+        {
+            get
+            {
+                return ResourceManager.GetString("Comment", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create PDF.
+        /// </summary>
+        internal static string CreatePdfCaption
+        {
+            get
+            {
+                return ResourceManager.GetString("CreatePdfCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Current view.
+        /// </summary>
+        internal static string CurrentView
+        {
+            get
+            {
+                return ResourceManager.GetString("CurrentView", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Directory.
+        /// </summary>
+        internal static string Directory
+        {
+            get
+            {
+                return ResourceManager.GetString("Directory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Header/footer.
+        /// </summary>
+        internal static string EditHeaderFooter
+        {
+            get
+            {
+                return ResourceManager.GetString("EditHeaderFooter", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The following user graphics of the header/footer were not found:.
+        /// </summary>
+        internal static string ErrorUsergraphicNotFound
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorUsergraphicNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to create the PDF without them?.
+        /// </summary>
+        internal static string ErrorUsergraphicNotFound2
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorUsergraphicNotFound2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to User graphic not found.
+        /// </summary>
+        internal static string ErrorUsergraphicNotFoundCaption
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorUsergraphicNotFoundCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Favorite views.
+        /// </summary>
+        internal static string FavoriteGraphicView
+        {
+            get
+            {
+                return ResourceManager.GetString("FavoriteGraphicView", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to File name.
+        /// </summary>
+        internal static string FileName
+        {
+            get
+            {
+                return ResourceManager.GetString("FileName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Take over from recording.
+        /// </summary>
+        internal static string FnFromRecording
+        {
+            get
+            {
+                return ResourceManager.GetString("FnFromRecording", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Ask for new file name.
+        /// </summary>
+        internal static string FnNewName
+        {
+            get
+            {
+                return ResourceManager.GetString("FnNewName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to General.
+        /// </summary>
+        internal static string General
+        {
+            get
+            {
+                return ResourceManager.GetString("General", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to PDF files (*.pdf)|*.pdf.
+        /// </summary>
+        internal static string PdfFilter
+        {
+            get
+            {
+                return ResourceManager.GetString("PdfFilter", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the directory for the PDF file..
+        /// </summary>
+        internal static string PleaseSelectDirectoryForPdf
+        {
+            get
+            {
+                return ResourceManager.GetString("PleaseSelectDirectoryForPdf", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Recording information.
+        /// </summary>
+        internal static string RecordingInfo
+        {
+            get
+            {
+                return ResourceManager.GetString("RecordingInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Remarks.
+        /// </summary>
+        internal static string Remarks
+        {
+            get
+            {
+                return ResourceManager.GetString("Remarks", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Page setup.
+        /// </summary>
+        internal static string SetupPage
+        {
+            get
+            {
+                return ResourceManager.GetString("SetupPage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Summary.
+        /// </summary>
+        internal static string Summary
+        {
+            get
+            {
+                return ResourceManager.GetString("Summary", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Measured value table.
+        /// </summary>
+        internal static string Table
+        {
+            get
+            {
+                return ResourceManager.GetString("Table", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Open the PDF file after it is created.
+        /// </summary>
+        internal static string ViewPdf
+        {
+            get
+            {
+                return ResourceManager.GetString("ViewPdf", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The table will fill about {0} pages. Do you want to continue?.
+        /// </summary>
+        internal static string WarningTablePages
+        {
+            get
+            {
+                return ResourceManager.GetString("WarningTablePages", resourceCulture);
+            }
+        }
     }
 }
