@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using MelriNo;
+using MelriNo.Forms;
+using MelriNo.Recording;
+using MelriNo.Recording.Data;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MelriNo.Recording.Tests
+{
+    /// <summary>
+    /// Works the program's windows as a user does: waits for a window that a call opens, sets its
+    /// controls by name and clicks its buttons; answers message boxes and file prompts.
+    /// </summary>
+    internal static class Ui
+    {
+        /// <summary>
+        /// Runs show (which opens a window and blocks until it closes) and, once the window is
+        /// shown, act on it. An exception in act closes the window and is thrown here.
+        /// </summary>
+        public static T Drive<T>(Func<T> show, Action<Form> act)
+        {
+            HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            Exception error = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !before.Contains(f));
+                if (form == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                try
+                {
+                    Application.DoEvents();
+                    act(form);
+                }
+                catch (Exception exception)
+                {
+                    error = exception;
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToList())
+                    {
+                        open.Close();
+                    }
+                }
+            };
+            timer.Start();
+            T result;
+            try
+            {
+                result = show();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            if (error != null)
+            {
+                throw new Exception("Driving the window failed", error);
+            }
+            return result;
+        }
+
+        public static void Drive(Action show, Action<Form> act)
+        {
+            Drive(() => { show(); return 0; }, act);
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            Control[] found = parent.Controls.Find(name, true);
+            Assert.True(found.Length > 0, "no control named " + name);
+            return (T)found[0];
+        }
+
+        public static void SetText(Control parent, string name, string text)
+        {
+            Find<Control>(parent, name).Text = text;
+        }
+
+        public static void Click(Control parent, string button)
+        {
+            Button control = Find<Button>(parent, button);
+            Assert.True(control.Enabled, button + " is disabled");
+            control.PerformClick();
+            Application.DoEvents();
+        }
+
+        public static void ClickTool(Form form, string item)
+        {
+            ToolStripItem found = form.Controls.OfType<ToolStrip>().SelectMany(strip => strip.Items.Find(item, true)).First();
+            found.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Answers the message boxes and prompts from a queue, and records what they said.
+        /// </summary>
+        public static List<string> Answer(params object[] answers)
+        {
+            Queue<object> queue = new Queue<object>(answers);
+            List<string> asked = new List<string>();
+            StandardWindows.TestAnswer = (kind, text) =>
+            {
+                asked.Add(kind + ": " + text);
+                return queue.Count > 0 ? queue.Dequeue() : null;
+            };
+            return asked;
+        }
+
+        public static string TempFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "melrino-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("MELRINO_SETTINGS", Path.Combine(folder, "settings.ini"));
+            return folder;
+        }
+
+        /// <summary>
+        /// Writes a recording of two channels, U [V] and I [A], with five records half a second
+        /// apart from 2026-01-02 03:04:05, and returns its path.
+        /// </summary>
+        public static string WriteRecording(string folder, string name = "rec.herf4")
+        {
+            RecordingClass recording = new RecordingClass();
+            TimeMetaDataClass time = recording.MetaData.Time;
+            time.HasTimes = true;
+            time.AbsolutFormatIsPossible = true;
+            time.DateTimeAtZero = new DateTime(2026, 1, 2, 3, 4, 5);
+            time.RecordCount = 5;
+            time.Times = new double[] { 0, 0.5, 1, 1.5, 2 };
+            recording.AddChannel(new ChannelMetaDataClass(1, "U", "V", new RangeStruct(-10, 10)), new double[] { 1, 2, 3, 4, 5 }, null, null);
+            recording.AddChannel(new ChannelMetaDataClass(2, "I", "A", new RangeStruct(0, 1)), new double[] { 0.1, 0.2, 0.3, 0.2, 0.1 }, null, null);
+            recording.ViewManager.Reset(1);
+            recording.FilePath = Path.Combine(folder, name);
+            Assert.True(recording.SaveToFile());
+            return recording.FilePath;
+        }
+
+        public static RecordingClass Open(string path)
+        {
+            RecordingClass recording = new RecordingClass();
+            Assert.True(recording.ImportBinary(new MemoryStream(File.ReadAllBytes(path))));
+            return recording;
+        }
+
+        /// <summary>
+        /// The lowest row of a control's picture that holds a dark pixel, or -1.
+        /// </summary>
+        public static int LowestInk(Control control)
+        {
+            using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+            {
+                control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
+                for (int y = bitmap.Height - 1; y >= 0; y--)
+                {
+                    for (int x = 0; x < bitmap.Width; x++)
+                    {
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.3f)
+                        {
+                            return y;
+                        }
+                    }
+                }
+            }
+            return -1;
+        }
+    }
+}
