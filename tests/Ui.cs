@@ -21,22 +21,27 @@ namespace MelriNo.Recording.Tests
     internal static class Ui
     {
         /// <summary>
-        /// Runs show (which opens a window and blocks until it closes) and, once the window is
-        /// shown, act on it. An exception in act closes the window and is thrown here.
+        /// Runs show (which opens windows and blocks until they close) and works each window it
+        /// opens, in turn, with the next of acts. An exception in an act closes the windows and is
+        /// thrown here.
         /// </summary>
-        public static T Drive<T>(Func<T> show, Action<Form> act)
+        public static T Drive<T>(Func<T> show, params Action<Form>[] acts)
         {
-            HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            HashSet<Form> before = new HashSet<Form>(seen);
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(acts);
             Exception error = null;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !before.Contains(f));
-                if (form == null)
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !seen.Contains(f));
+                if (form == null || queue.Count == 0)
                 {
                     return;
                 }
-                timer.Stop();
+                seen.Add(form);
+                Action<Form> act = queue.Dequeue();
+                timer.Enabled = queue.Count > 0;
                 try
                 {
                     Application.DoEvents();
@@ -45,6 +50,7 @@ namespace MelriNo.Recording.Tests
                 catch (Exception exception)
                 {
                     error = exception;
+                    timer.Stop();
                     foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToList())
                     {
                         open.Close();
@@ -65,12 +71,13 @@ namespace MelriNo.Recording.Tests
             {
                 throw new Exception("Driving the window failed", error);
             }
+            Assert.True(queue.Count == 0, "a window to work did not open");
             return result;
         }
 
-        public static void Drive(Action show, Action<Form> act)
+        public static void Drive(Action show, params Action<Form>[] acts)
         {
-            Drive(() => { show(); return 0; }, act);
+            Drive(() => { show(); return 0; }, acts);
         }
 
         public static T Find<T>(Control parent, string name) where T : Control
