@@ -189,9 +189,15 @@ namespace MelriNo.Recording.Forms {
 		}
 
 		private void toolBookmarkItem_Click(object sender, EventArgs e) {
+			new AddFavoritesDialogClass(recording, GetCurrentView()).ShowModal();
 		}
 
 		private void toolBookmarkListItem_Click(object sender, EventArgs e) {
+			FavoritesManagerDialogClass dlg = new FavoritesManagerDialogClass("FavoritesManagerDialog", recording);
+			dlg.ShowModal();
+			if (dlg.Entry != null) {
+				GetCurrentView().SetFromMemoryStream(dlg.Entry.GetMemoryStream());
+			}
 		}
 
 		private void toolRecordingInformationsItem_Click(object sender, EventArgs e) {
