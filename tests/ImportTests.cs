@@ -98,6 +98,25 @@ namespace MelriNo.Recording.Tests
         }
 
         [Fact]
+        public void OtherDelimiterTakesExactlyOneCharacter()
+        {
+            string csv = WriteCsv(DateTimeCsv);
+            var dialog = new Import.Forms.ImportRecordingDialogClass("ImportRecordingDialog", new Import.ImportRecordingClass(csv));
+            PageClass page = dialog.BaseDialog.PageBox["OptionReadTxtData"];
+            bool twoCharacters = false, oneCharacter = true;
+            Ui.Drive(() => dialog.ShowModal(), form =>
+            {
+                Ui.SetText(form, "othersTxt", ";;");
+                twoCharacters = page.HasError();
+                Ui.SetText(form, "othersTxt", ";");
+                oneCharacter = page.HasError();
+                Ui.Click(form, "Cancel");
+            });
+            Assert.True(twoCharacters);
+            Assert.False(oneCharacter);
+        }
+
+        [Fact]
         public void TimeOptionsReparse()
         {
             string csv = WriteCsv("t;U\n0;1\n0,5;2\n1;3\n");
