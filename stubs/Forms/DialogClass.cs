@@ -107,13 +107,14 @@ namespace MelriNo.Forms
         /// <summary>Sizes the window to its header, largest page and footer, unless StartSize is set.</summary>
         private void FitSize()
         {
+            Footer.Control.Visible = Footer.HasButtons;
             Rectangle screen = Screen.PrimaryScreen.WorkingArea;
             if (!StartSize.IsEmpty) Form.Size = StartSize;
             else
             {
                 Size pages = PageBox.PreferredSize;
                 int width = Math.Max(Math.Max(pages.Width, Footer.PreferredWidth), Math.Max(Header.PreferredWidth, 300));
-                int height = Header.Control.Height + pages.Height + Footer.Control.Height;
+                int height = Header.Control.Height + pages.Height + (Footer.HasButtons ? Footer.Control.Height : 0);
                 Form.ClientSize = new Size(Math.Min(width, screen.Width - 40), Math.Min(height, screen.Height - 60));
             }
             Form.StartPosition = FormStartPosition.Manual;

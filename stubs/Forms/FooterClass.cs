@@ -80,6 +80,8 @@ namespace MelriNo.Forms
             foreach (Button b in buttons.Values) b.MinimumSize = new Size(width, b.MinimumSize.Height);
         }
 
+        internal bool HasButtons => buttons.Count > 0;
+
         internal int PreferredWidth => buttons.Values.Sum(b => b.GetPreferredSize(Size.Empty).Width + b.Margin.Horizontal) + panel.Padding.Horizontal;
 
         /// <summary>Raises ButtonClick for the button, as a click on it does, then closes the dialog if asked.</summary>

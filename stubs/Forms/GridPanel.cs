@@ -118,8 +118,8 @@ namespace MelriNo.Forms
                 int have = widths.Skip(cell.Column).Take(cell.Span).Sum();
                 if (size.Width > have)
                 {
-                    // a spanning control widens the first growing column it spans, else its last column
-                    int target = Enumerable.Range(cell.Column, cell.Span).Where(growColumns.Contains).DefaultIfEmpty(cell.Column + cell.Span - 1).First();
+                    // a spanning control widens a growing column it spans, else its last column
+                    int target = Enumerable.Range(cell.Column, cell.Span).Where(growColumns.Contains).DefaultIfEmpty(cell.Column + cell.Span - 1).Last();
                     widths[target] += size.Width - have;
                 }
             }

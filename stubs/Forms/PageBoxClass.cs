@@ -20,6 +20,7 @@ namespace MelriNo.Forms
         private readonly ListBox list = new ListBox { Dock = DockStyle.Left, Width = 150, IntegralHeight = false, Visible = false, Name = "PageList" };
         private readonly Panel host = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
         private ListVisibilityEnum listVisibility;
+        private Size lastPreferred;
 
         internal PageBoxClass(DialogClass dialog)
         {
@@ -120,6 +121,16 @@ namespace MelriNo.Forms
             if (CurrentPage.GrowsVertically) height = Math.Max(height, host.ClientSize.Height);
             c.Bounds = new Rectangle(host.AutoScrollPosition.X, host.AutoScrollPosition.Y, width, height);
             c.PerformLayout();
+            // when content appears in a shown dialog, the dialog grows to fit it, as far as the screen allows
+            Form form = dialog.Form;
+            Size missing = new Size(Math.Max(0, preferred.Width - host.ClientSize.Width), Math.Max(0, preferred.Height - host.ClientSize.Height));
+            bool changed = preferred != lastPreferred;
+            lastPreferred = preferred;
+            if (changed && form.Visible && (missing.Width > 0 || missing.Height > 0))
+            {
+                Rectangle screen = Screen.FromControl(form).WorkingArea;
+                form.Size = new Size(Math.Min(form.Width + missing.Width, screen.Width), Math.Min(form.Height + missing.Height, screen.Height));
+            }
         }
 
         private bool ListShown => pages.Count > 1 && listVisibility != ListVisibilityEnum.Hidden;

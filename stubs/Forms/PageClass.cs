@@ -239,14 +239,15 @@ namespace MelriNo.Forms
         }
 
         /// <summary>
-        /// The last control grows with the dialog's width, and so does its column (a vertical
-        /// scroll bar keeps its width).
+        /// The last control grows with the dialog's width, and so does its column (of a spanning
+        /// control, the last it spans, unless one already grows); a vertical scroll bar keeps its width.
         /// </summary>
         public void Anchor()
         {
             if (last is VScrollBar) return;
             last.Anchor |= AnchorStyles.Left | AnchorStyles.Right;
-            if (!Enumerable.Range(lastColumn, lastGrid.Panel.GetSpan(last)).Any(lastGrid.Panel.GrowsColumn)) lastGrid.Panel.GrowColumn(lastColumn);
+            int span = lastGrid.Panel.GetSpan(last);
+            if (!Enumerable.Range(lastColumn, span).Any(lastGrid.Panel.GrowsColumn)) lastGrid.Panel.GrowColumn(lastColumn + span - 1);
         }
 
         /// <summary>The last control grows with the dialog's height, and so does its row.</summary>
