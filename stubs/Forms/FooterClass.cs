@@ -30,6 +30,8 @@ namespace MelriNo.Forms
 
         internal Control Control { get; }
 
+        private readonly HashSet<FooterButtonEnum> closing = new HashSet<FooterButtonEnum>();
+
         public event FooterEventHandler ButtonClick;
 
         /// <summary>Inserts the message buttons of the set, in the order Yes, No, Ok, Cancel.</summary>
@@ -53,9 +55,13 @@ namespace MelriNo.Forms
                 default: text = CanonicalName(button); break;
             }
             InsertApplicationSpecificButton(text, button);
+            if (ClosesByDefault(button)) closing.Add(button);
         }
 
-        /// <summary>Inserts a button with the caller's text; buttons line up left to right in insertion order.</summary>
+        /// <summary>
+        /// Inserts a button with the caller's text; buttons line up left to right in insertion order.
+        /// Such a button closes the dialog only where a handler sets CloseDialog.
+        /// </summary>
         public void InsertApplicationSpecificButton(string text, FooterButtonEnum button)
         {
             Button b = new Button { Text = text, Name = CanonicalName(button), AutoSize = true, MinimumSize = new Size(80, 26),
@@ -87,7 +93,7 @@ namespace MelriNo.Forms
         /// <summary>Raises ButtonClick for the button, as a click on it does, then closes the dialog if asked.</summary>
         private void OnClick(FooterButtonEnum button)
         {
-            FooterEventArgs e = new FooterEventArgs(dialog, button, ClosesByDefault(button));
+            FooterEventArgs e = new FooterEventArgs(dialog, button, closing.Contains(button));
             ButtonClick?.Invoke(this, e);
             if (e.CloseDialog) dialog.CloseModal(ResultOf(button));
         }

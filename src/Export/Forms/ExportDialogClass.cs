@@ -121,7 +121,7 @@ namespace MelriNo.Recording.Export.Forms
             page.AddSelectionChangedEvent(DataFromatCLBIndexChangedEvent);
 
             page.InsertCaptionLabel("", Texts.Quotation);
-            page.InsertComboListBox<string>("QuotationComboBox", 0, 25, quotationList);
+            page.InsertComboBox("QuotationComboBox", "", 25, quotationList);
             page.Stretch();
 
             page.InsertCaptionLabel("", Texts.Delimiter);
@@ -129,7 +129,7 @@ namespace MelriNo.Recording.Export.Forms
             page.Stretch();
 
             page.InsertCaptionLabel("", Texts.ColumnWidth);
-            page.InsertComboListBox<string>("ColumnWidthComboBox", 0, 25, columWidthList);
+            page.InsertComboBox("ColumnWidthComboBox", "", 25, columWidthList);
             page.Stretch();
 
             page.InsertCaptionLabel("", Texts.Units);
@@ -486,7 +486,7 @@ namespace MelriNo.Recording.Export.Forms
             }
 
             ResultClass result;
-            if (exportSettings.Mode != ModeEnum.CurrentDocument && exportSettings.FileNameSettings != FileNameEnum.AskForNewFilename)
+            if (exportSettings.Mode != ModeEnum.CurrentDocument || exportSettings.FileNameSettings != FileNameEnum.AskForNewFilename)
             {
                 page.ClearError("ExportFolderTextBox");
 
