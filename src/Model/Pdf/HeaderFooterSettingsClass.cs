@@ -73,7 +73,8 @@ namespace MelriNo.Recording.Presentation.Pdf
     /// </summary>
     public class HeaderFooterSettingsClass
     {
-        private const string Issue = "Issue 8: PDF report: the create-PDF job, header and footer, page setup";
+        // The ini key of each part, in the order of Parts.
+        private static readonly string[] PartNames = { "HeaderLeft", "HeaderMiddle", "HeaderRight", "FooterLeft", "FooterMiddle", "FooterRight" };
 
         public HeaderFooterSettingsClass()
         {
@@ -85,12 +86,63 @@ namespace MelriNo.Recording.Presentation.Pdf
 
         public HeaderFooterLineClass Footer { get; set; }
 
-        public bool WithGraphic { get { throw new NotImplementedException(Issue); } }
+        /// <summary>
+        /// The six parts: header left, middle, right, then footer left, middle, right.
+        /// </summary>
+        public HeaderFooterPartClass[] Parts
+        {
+            get { return new[] { Header.Left, Header.Middle, Header.Right, Footer.Left, Footer.Middle, Footer.Right }; }
+        }
 
-        public HeaderFooterSettingsClass DeepCopy() { throw new NotImplementedException(Issue); }
+        /// <summary>
+        /// True when any of the six parts shows a user graphic.
+        /// </summary>
+        public bool WithGraphic
+        {
+            get { return Array.Exists(Parts, part => part.PartType == HeaderFooterPartTypeEnum.UserGraphic); }
+        }
 
-        public void ReadFromApplicationSettings(string section, string prefix) { throw new NotImplementedException(Issue); }
+        public HeaderFooterSettingsClass DeepCopy()
+        {
+            HeaderFooterSettingsClass copy = new HeaderFooterSettingsClass();
+            HeaderFooterPartClass[] parts = Parts, copies = copy.Parts;
+            for (int i = 0; i < parts.Length; i++)
+            {
+                copies[i].PartType = parts[i].PartType;
+                copies[i].UserGraphic = parts[i].UserGraphic;
+                copies[i].UserText = parts[i].UserText;
+            }
+            return copy;
+        }
 
-        public void WriteToApplicationSettings(string section, string prefix) { throw new NotImplementedException(Issue); }
+        /// <summary>
+        /// Reads the keys prefix + "HeaderLeftType", "...Graphic", "...Text" and so on for each part;
+        /// missing keys keep the current values.
+        /// </summary>
+        public void ReadFromApplicationSettings(string section, string prefix)
+        {
+            ApplicationSettings.Ini.SelectSection(section);
+            HeaderFooterPartClass[] parts = Parts;
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string key = prefix + PartNames[i];
+                parts[i].PartType = ApplicationSettings.Ini.ReadEnum(key + "Type", parts[i].PartType);
+                parts[i].UserGraphic = ApplicationSettings.Ini.ReadString(key + "Graphic", parts[i].UserGraphic);
+                parts[i].UserText = ApplicationSettings.Ini.ReadString(key + "Text", parts[i].UserText);
+            }
+        }
+
+        public void WriteToApplicationSettings(string section, string prefix)
+        {
+            ApplicationSettings.Ini.SelectSection(section);
+            HeaderFooterPartClass[] parts = Parts;
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string key = prefix + PartNames[i];
+                ApplicationSettings.Ini.WriteEnum(key + "Type", parts[i].PartType);
+                ApplicationSettings.Ini.WriteString(key + "Graphic", parts[i].UserGraphic);
+                ApplicationSettings.Ini.WriteString(key + "Text", parts[i].UserText);
+            }
+        }
     }
 }

@@ -175,11 +175,11 @@ namespace MelriNo.Recording.Pdf.Forms {
         PageSettingsDialog setupDialog = new PageSettingsDialog(pageSettings);
         setupDialog.ShowModal();
       } else if (e.Button == FooterButtonEnum.ApplicationSpecific2) {
-        // Edits are made on a deep copy and kept only when that dialog returns Yes, so a cancelled
+        // Edits are made on a deep copy and kept only when that dialog returns Ok, so a cancelled
         // edit leaves the current settings unchanged.
         HeaderFooterSettingsClass newHfSettings = headerFooterSettings.DeepCopy();
         HeaderFooterDialog hfDialog = new HeaderFooterDialog("HeaderFooterDialog", recording, newHfSettings);
-        if (hfDialog.ShowModal() == MessageResultEnum.Yes) {
+        if (hfDialog.ShowModal() == MessageResultEnum.Ok) {
           headerFooterSettings = newHfSettings;
         }
       } else {
