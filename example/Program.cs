@@ -80,7 +80,7 @@ public static class Example
                 }
                 break;
             case "graphic":
-                new GraphicDialogClass("GraphicDialog").BaseDialog.ShowModal();
+                new GraphicDialogClass("GraphicDialog", view).BaseDialog.ShowModal();
                 break;
             case "info":
                 new RecordingInformationDialog(recording).ShowModal();

@@ -21,6 +21,14 @@ namespace MelriNo.Recording.Tests
     internal static class Ui
     {
         /// <summary>
+        /// No test opens a real message box or prompt: unanswered ones count as cancelled.
+        /// </summary>
+        static Ui()
+        {
+            Answer();
+        }
+
+        /// <summary>
         /// Runs show (which opens windows and blocks until they close) and works each window it
         /// opens, in turn, with the next of acts. An exception in an act closes the windows and is
         /// thrown here.

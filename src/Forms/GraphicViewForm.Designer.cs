@@ -330,6 +330,7 @@ namespace MelriNo.Recording.Forms {
 			this.saveToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
 			this.saveToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
 			this.saveToolStripMenuItem.Text = "Save";
+			this.saveToolStripMenuItem.Click += new System.EventHandler(this.toolSaveItem_Click);
 			// 
 			// saveAsToolStripMenuItem
 			// 
@@ -339,6 +340,7 @@ namespace MelriNo.Recording.Forms {
 						| System.Windows.Forms.Keys.S)));
 			this.saveAsToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
 			this.saveAsToolStripMenuItem.Text = "SaveAs";
+			this.saveAsToolStripMenuItem.Click += new System.EventHandler(this.toolSaveAsItem_Click);
 			// 
 			// toolStripMenuItem1
 			// 
@@ -351,6 +353,7 @@ namespace MelriNo.Recording.Forms {
 			this.exitToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.F4 | System.Windows.Forms.Keys.Alt)));
 			this.exitToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
 			this.exitToolStripMenuItem.Text = "Exit";
+			this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
 			// 
 			// toolsToolStripMenuItem
 			// 

@@ -111,8 +111,13 @@ namespace MelriNo.Recording.Forms {
 			}
 		}
 
+		private void exitToolStripMenuItem_Click(object sender, EventArgs e) {
+			Close();
+		}
+
 		private void SetGraphicTool(GraphicToolEnum mode) {
 			graphicTool.Mode = mode;
+			graphicView.SetGraphicTool(mode);
 		}
 
 		private RecordingViewClass GetCurrentView() {
