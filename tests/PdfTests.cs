@@ -9,6 +9,9 @@ using System.Threading;
 using System.Windows.Forms;
 using MelriNo.Forms;
 using MelriNo.Recording.Data;
+using MelriNo.Recording.Forms;
+using MelriNo.Recording.Pdf.Forms;
+using MelriNo.Recording.Presentation;
 using Xunit;
 
 namespace MelriNo.Recording.Tests
@@ -154,6 +157,26 @@ namespace MelriNo.Recording.Tests
                 });
             });
             Assert.Equal(folder + "/|" + Pdf.Forms.Texts.FnNewName + "|False|False|A5 Landscape", shown);
+        }
+
+        [Fact]
+        public void TheChartShowsTheRulerHandedIn()
+        {
+            string folder = Ui.TempFolder();
+            RecordingClass recording = Program.Open(Ui.WriteRecording(folder));
+            Ui.Answer();
+            Assert.NotEqual(ChartImage(recording, new TrackerClass(), folder), ChartImage(recording, new TrackerClass { Record1 = 2 }, folder));
+        }
+
+        private static byte[] ChartImage(RecordingClass recording, TrackerClass tracker, string folder)
+        {
+            Ui.Drive(() => new CreatePdfDialogClass("CreatePdfDialog", recording, tracker).ShowModal(), form =>
+            {
+                Create(form, folder);
+                form.Close();
+            });
+            Tool("pdfimages", "-png " + folder + "/rec.pdf " + folder + "/chart");
+            return File.ReadAllBytes(folder + "/chart-000.png");
         }
 
         private static void Drive(string path, Action<Form> act)

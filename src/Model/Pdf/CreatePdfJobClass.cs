@@ -31,6 +31,7 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
         private PageSettingsClass pageSettings;
         private HeaderFooterSettingsClass headerFooterSettings;
         private RecordingClass recording;
+        private TrackerClass tracker;
         private RecordingPdfPartEnum parts;
         private PathClass fileName;
 
@@ -61,6 +62,7 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
             this.recording = recording;
             this.parts = parts;
             this.fileName = fileName;
+            this.tracker = tracker;
         }
 
         public override void Run()
@@ -115,7 +117,7 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
             if (Has(RecordingPdfPartEnum.Graphic))
             {
                 Heading(Texts.CurrentView, chartHeight);
-                Chart(recording.ViewManager.SelectedView);
+                Chart(recording.ViewManager.SelectedView, tracker);
             }
             if (Has(RecordingPdfPartEnum.Remarks))
             {
@@ -141,7 +143,7 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
                     view.SetState(entry.ViewState);
                     Space(bold.GetHeight() + chartHeight);
                     Line(entry.Name, bold);
-                    Chart(view);
+                    Chart(view, null);
                 }
             }
             if (gfx == null)
@@ -236,7 +238,10 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
         /// Draws the view's chart as an image over the content's width: painted as on a screen of
         /// 96 dpi, at twice that resolution.
         /// </summary>
-        private void Chart(RecordingViewClass view)
+        /// <summary>
+        /// Draws the view's chart, with the ruler or caliper where a tracker is handed in.
+        /// </summary>
+        private void Chart(RecordingViewClass view, TrackerClass tracker)
         {
             Space(chartHeight);
             Size size = new Size((int)(width * 4 / 3), (int)(chartHeight * 4 / 3));
@@ -245,7 +250,13 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
                 Graphics graphics = Graphics.FromImage(bitmap);
                 graphics.Clear(Color.White);
                 graphics.ScaleTransform(2, 2);
-                new GraphicClass(view).Paint(new FormsCanvasClass(graphics, null, size));
+                GraphicClass chart = new GraphicClass(view);
+                if (tracker != null)
+                {
+                    chart.Tracker = tracker;
+                    chart.SetGraphicTool(tracker.Record2 >= 0 ? GraphicToolEnum.DifTrack : GraphicToolEnum.Track);
+                }
+                chart.Paint(new FormsCanvasClass(graphics, null, size));
                 graphics.Dispose();
                 MemoryStream stream = new MemoryStream();
                 bitmap.Save(stream, ImageFormat.Png);

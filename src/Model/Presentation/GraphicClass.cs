@@ -98,6 +98,7 @@ namespace MelriNo.Recording.Presentation
         public TrackerClass Tracker
         {
             get { return tracker; }
+            set { tracker = value; }
         }
 
         private TimeViewClass Time
