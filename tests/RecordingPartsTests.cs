@@ -104,6 +104,27 @@ namespace MelriNo.Recording.Tests
         }
 
         [Fact]
+        public void RenamingAloneIsSaved()
+        {
+            string path = Ui.WriteRecording(Ui.TempFolder());
+            RecordingClass recording = Ui.Open(path);
+            recording.FilePath = path;
+            recording.Favorites.Add("old", recording.ViewManager[0].GetMemoryStream());
+            Assert.True(recording.SaveToFile());
+            Ui.Drive(() => Example.Main(new[] { "favorites", path }), dialog =>
+            {
+                Ui.Find<ListBox>(dialog, "EntryListBox").SetSelected(0, true);
+                Ui.Drive(() => Ui.Click(dialog, "ApplicationSpecific3"), rename =>
+                {
+                    Ui.SetText(rename, "NameTextBox", "new");
+                    Ui.Click(rename, "Ok");
+                });
+                Ui.Click(dialog, "Close");
+            });
+            Assert.Equal("new", Ui.Open(path).Favorites.Entries.Single().Name);
+        }
+
+        [Fact]
         public void RemarkIsKeptOnOkWithItsSettingsAndRemovedOnCancel()
         {
             string path = Ui.WriteRecording(Ui.TempFolder());

@@ -26,7 +26,7 @@ namespace MelriNo.Recording
             {
                 number = System.Math.Max(number, entry.Number + 1);
             }
-            EntryClass added = new EntryClass(number, name, viewState.ToArray());
+            EntryClass added = new EntryClass(this, number, name, viewState.ToArray());
             Entries.Add(added);
             recording.SetModified();
             return added;
@@ -56,7 +56,7 @@ namespace MelriNo.Recording
             for (int i = 0; i < count; i++)
             {
                 string name = reader.ReadString();
-                Entries.Add(new EntryClass(i + 1, name, reader.ReadBytes(reader.ReadInt32())));
+                Entries.Add(new EntryClass(this, i + 1, name, reader.ReadBytes(reader.ReadInt32())));
             }
         }
 
@@ -65,17 +65,32 @@ namespace MelriNo.Recording
         /// </summary>
         public class EntryClass
         {
-            public EntryClass(int number, string name, byte[] viewState)
+            private FavoritesClass favorites;
+            private string name;
+
+            public EntryClass(FavoritesClass favorites, int number, string name, byte[] viewState)
             {
+                this.favorites = favorites;
+                this.name = name;
                 Number = number;
-                Name = name;
                 DisplayName = name;
                 ViewState = viewState;
             }
 
             public int Number { get; private set; }
 
-            public string Name { get; set; }
+            /// <summary>
+            /// A new name marks the recording modified.
+            /// </summary>
+            public string Name
+            {
+                get { return name; }
+                set
+                {
+                    name = value;
+                    favorites.recording.SetModified();
+                }
+            }
 
             public string DisplayName { get; set; }
 
