@@ -1,7 +1,6 @@
 // Part of the stand-in for the maker's framework (MelriNo.*): only the members this project calls.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -29,7 +28,6 @@ namespace MelriNo.Forms
     /// <summary>
     /// Runs scheduled jobs one after the other on a worker thread (a foreground thread, which exists
     /// only while jobs are queued) and reports each back on the UI thread through the dialog's form.
-    /// Tests: WaitIdle(timeout) pumps the UI messages until every scheduled job has run and reported.
     /// </summary>
     public class AsyncLauncherClass
     {
@@ -44,9 +42,6 @@ namespace MelriNo.Forms
         private readonly object sync = new object();
         private readonly Queue<Entry> queue = new Queue<Entry>();
         private bool started, workerRunning;
-        private int pending;
-        private AsyncJobClass current;
-        private Thread uiThread;
 
         public void Start()
         {
@@ -59,47 +54,13 @@ namespace MelriNo.Forms
             lock (sync) started = false;
         }
 
-        /// <summary>True from Schedule until the job's report has run on the UI thread.</summary>
-        public bool IsBusy
-        {
-            get { lock (sync) return pending > 0; }
-        }
-
-        /// <summary>Asks the running and the queued jobs to cancel.</summary>
-        public void Cancel()
-        {
-            lock (sync)
-            {
-                current?.Cancel();
-                foreach (Entry entry in queue) entry.Job.Cancel();
-            }
-        }
-
-        /// <summary>
-        /// Waits until no job is queued, running or waiting to report, for at most that long; on the UI
-        /// thread it processes window messages meanwhile (Application.DoEvents). False on timeout.
-        /// </summary>
-        public bool WaitIdle(int millisecondsTimeout)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (IsBusy)
-            {
-                if (watch.ElapsedMilliseconds > millisecondsTimeout) return false;
-                if (Thread.CurrentThread == uiThread) Application.DoEvents();
-                Thread.Sleep(5);
-            }
-            return true;
-        }
-
         internal void Schedule(AsyncJobClass job, Control ui, Action<AsyncJobClass> completed)
         {
             lock (sync)
             {
                 if (!started) throw new InvalidOperationException("The launcher is not started.");
-                uiThread = Thread.CurrentThread;
                 queue.Enqueue(new Entry { Job = job, Ui = ui, Completed = completed,
                     Context = SynchronizationContext.Current as WindowsFormsSynchronizationContext });
-                pending++;
                 if (!workerRunning)
                 {
                     workerRunning = true;
@@ -117,11 +78,9 @@ namespace MelriNo.Forms
                 {
                     if (queue.Count == 0) { workerRunning = false; return; }
                     entry = queue.Dequeue();
-                    current = entry.Job;
                 }
                 try { entry.Job.Run(); }
                 catch (Exception exception) { entry.Job.Error = exception; }
-                lock (sync) current = null;
                 Report(entry);
             }
         }
@@ -132,11 +91,7 @@ namespace MelriNo.Forms
         /// </summary>
         private void Report(Entry entry)
         {
-            Action report = () =>
-            {
-                try { entry.Completed(entry.Job); }
-                finally { lock (sync) pending--; }
-            };
+            Action report = () => entry.Completed(entry.Job);
             try
             {
                 if (entry.Ui != null && entry.Ui.IsHandleCreated && !entry.Ui.IsDisposed)

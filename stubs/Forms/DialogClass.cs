@@ -43,9 +43,6 @@ namespace MelriNo.Forms
         /// <summary>Raised whenever the dialog closes (footer, CloseModal or the window's X); Cancel keeps it open.</summary>
         public event DialogCancelEventHandler Closing;
 
-        /// <summary>Input is off while Lock is in force (while a job runs).</summary>
-        public bool IsLocked { get; private set; }
-
         public MessageResultEnum ShowModal()
         {
             result = MessageResultEnum.Cancel;
@@ -86,7 +83,6 @@ namespace MelriNo.Forms
 
         private void SetLocked(bool locked)
         {
-            IsLocked = locked;
             PageBox.Control.Enabled = !locked;
             Footer.Control.Enabled = !locked;
             Form.UseWaitCursor = locked;
