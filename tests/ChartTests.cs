@@ -217,17 +217,8 @@ namespace MelriNo.Recording.Tests
         // 101 records 0.1 s apart: U [V] falls from 10 to 0 (range 0..10), I [A] steps from 0.2 to 0.8 at 5 s (range 0..1).
         private static RecordingClass Recording()
         {
-            RecordingClass recording = new RecordingClass();
-            TimeMetaDataClass time = recording.MetaData.Time;
-            time.HasTimes = true;
-            time.AbsolutFormatIsPossible = true;
-            time.DateTimeAtZero = new DateTime(2026, 1, 2, 3, 4, 5);
-            time.RecordCount = 101;
-            time.Times = Enumerable.Range(0, 101).Select(i => i / 10.0).ToArray();
-            recording.AddChannel(new ChannelMetaDataClass(1, "U", "V", new RangeStruct(0, 10)), time.Times.Select(t => 10 - t).ToArray(), null, null);
-            recording.AddChannel(new ChannelMetaDataClass(2, "I", "A", new RangeStruct(0, 1)), time.Times.Select(t => t < 5 ? 0.2 : 0.8).ToArray(), null, null);
-            recording.ViewManager.Reset(1);
-            return recording;
+            double[] times = Enumerable.Range(0, 101).Select(i => i / 10.0).ToArray();
+            return Ui.Build(times, true, ("U", "V", 0, 10, times.Select(t => 10 - t).ToArray()), ("I", "A", 0, 1, times.Select(t => t < 5 ? 0.2 : 0.8).ToArray()));
         }
 
         private static readonly Func<Color, bool> Red = c => c.R - Math.Max(c.G, c.B) > 60, Blue = c => c.B - Math.Max(c.R, c.G) > 60;

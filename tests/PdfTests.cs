@@ -237,15 +237,8 @@ namespace MelriNo.Recording.Tests
             RecordingClass recording = Ui.Open(Ui.WriteRecording(folder, name));
             if (channels > 0)
             {
-                recording = new RecordingClass();
-                recording.MetaData.Time.HasTimes = true;
-                recording.MetaData.Time.RecordCount = records;
-                recording.MetaData.Time.Times = Enumerable.Range(0, records).Select(i => i * 0.5).ToArray();
-                for (int i = 0; i < channels; i++)
-                {
-                    recording.AddChannel(new ChannelMetaDataClass(i + 1, "C" + i, "V", new RangeStruct(0, 1)), new double[records], null, null);
-                }
-                recording.ViewManager.Reset(1);
+                recording = Ui.Build(Enumerable.Range(0, records).Select(i => i * 0.5).ToArray(), false,
+                                     Enumerable.Range(0, channels).Select(i => ("C" + i, "V", 0.0, 1.0, new double[records])).ToArray());
             }
             recording.FilePath = Path.Combine(folder, name);
             recording.MetaData.Common.Comment = "Note one\nline two";

@@ -19,14 +19,8 @@ namespace MelriNo.Recording.Tests
         [Fact]
         public void ViewerTableShowsTheCurrentRangeOfVisibleChannelsAndFitsRowsToTheWindow()
         {
-            RecordingClass recording = new RecordingClass();
-            TimeMetaDataClass time = recording.MetaData.Time;
-            time.HasTimes = true;
-            time.RecordCount = 60;
-            time.Times = Enumerable.Range(0, 60).Select(i => i * 0.5).ToArray();
-            recording.AddChannel(new ChannelMetaDataClass(1, "U", "V", new RangeStruct(-10, 10)), time.Times, null, null);
-            recording.AddChannel(new ChannelMetaDataClass(2, "I", "A", new RangeStruct(0, 1)), time.Times.Select(t => t / 100).ToArray(), null, null);
-            recording.ViewManager.Reset(1);
+            double[] times = Enumerable.Range(0, 60).Select(i => i * 0.5).ToArray();
+            RecordingClass recording = Ui.Build(times, false, ("U", "V", -10, 10, times), ("I", "A", 0, 1, times.Select(t => t / 100).ToArray()));
             RecordingViewClass view = recording.ViewManager[0];
             view.Time.CurrentRange = new RangeStruct(5, 24.5);
             view.GetChannel(0).IsVisible = false;

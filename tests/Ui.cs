@@ -139,21 +139,35 @@ namespace MelriNo.Recording.Tests
         }
 
         /// <summary>
+        /// A recording over the record times (seconds from 2026-01-02 03:04:05, which is known where
+        /// absolute) with the channels, numbered from 1.
+        /// </summary>
+        public static RecordingClass Build(double[] times, bool absolute, params (string name, string unit, double lower, double upper, double[] values)[] channels)
+        {
+            RecordingClass recording = new RecordingClass();
+            TimeMetaDataClass time = recording.MetaData.Time;
+            time.HasTimes = true;
+            time.AbsolutFormatIsPossible = absolute;
+            time.DateTimeAtZero = new DateTime(2026, 1, 2, 3, 4, 5);
+            time.RecordCount = times.Length;
+            time.Times = times;
+            for (int i = 0; i < channels.Length; i++)
+            {
+                recording.AddChannel(new ChannelMetaDataClass(i + 1, channels[i].name, channels[i].unit, new RangeStruct(channels[i].lower, channels[i].upper)),
+                                     channels[i].values, null, null);
+            }
+            recording.ViewManager.Reset(1);
+            return recording;
+        }
+
+        /// <summary>
         /// Writes a recording of two channels, U [V] and I [A], with five records half a second
         /// apart from 2026-01-02 03:04:05, and returns its path.
         /// </summary>
         public static string WriteRecording(string folder, string name = "rec.herf4")
         {
-            RecordingClass recording = new RecordingClass();
-            TimeMetaDataClass time = recording.MetaData.Time;
-            time.HasTimes = true;
-            time.AbsolutFormatIsPossible = true;
-            time.DateTimeAtZero = new DateTime(2026, 1, 2, 3, 4, 5);
-            time.RecordCount = 5;
-            time.Times = new double[] { 0, 0.5, 1, 1.5, 2 };
-            recording.AddChannel(new ChannelMetaDataClass(1, "U", "V", new RangeStruct(-10, 10)), new double[] { 1, 2, 3, 4, 5 }, null, null);
-            recording.AddChannel(new ChannelMetaDataClass(2, "I", "A", new RangeStruct(0, 1)), new double[] { 0.1, 0.2, 0.3, 0.2, 0.1 }, null, null);
-            recording.ViewManager.Reset(1);
+            RecordingClass recording = Build(new double[] { 0, 0.5, 1, 1.5, 2 }, true, ("U", "V", -10, 10, new double[] { 1, 2, 3, 4, 5 }),
+                                             ("I", "A", 0, 1, new double[] { 0.1, 0.2, 0.3, 0.2, 0.1 }));
             recording.FilePath = Path.Combine(folder, name);
             Assert.True(recording.SaveToFile());
             return recording.FilePath;

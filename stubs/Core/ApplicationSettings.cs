@@ -114,19 +114,10 @@ namespace MelriNo
             public bool ReadBoolean(string key, bool defaultValue)
             {
                 string text;
-                if (TryRead(key, out text))
+                bool value;
+                if (TryRead(key, out text) && bool.TryParse(text.Trim(), out value))
                 {
-                    switch (text.Trim().ToLowerInvariant())
-                    {
-                        case "true":
-                        case "1":
-                        case "yes":
-                            return true;
-                        case "false":
-                        case "0":
-                        case "no":
-                            return false;
-                    }
+                    return value;
                 }
                 return defaultValue;
             }
