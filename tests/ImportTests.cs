@@ -92,6 +92,8 @@ namespace MelriNo.Recording.Tests
                 Assert.True(Ui.Find<RadioButton>(dialog, "othersButton").Checked);
                 Assert.True(OkEnabled(dialog));
                 Assert.Equal("", Ui.Find<Label>(dialog, "Error").Text);
+                Ui.SetText(dialog, "othersTxt", "");
+                Assert.False(OkEnabled(dialog), "the emptied box shows its error");
                 Ui.Click(dialog, "Cancel");
             });
             Assert.False(File.Exists(Path.ChangeExtension(csv, "herf4")));
@@ -130,6 +132,10 @@ namespace MelriNo.Recording.Tests
                 Ui.SetText(dialog, "timeTxt", "0.25");
                 Application.DoEvents();
                 Assert.True(Ui.Find<RadioButton>(dialog, "addTimeButton").Checked);
+                Ui.SetText(dialog, "timeTxt", "abc");
+                Assert.False(OkEnabled(dialog), "a step that is no number");
+                Ui.SetText(dialog, "timeTxt", "0.25");
+                Assert.True(OkEnabled(dialog));
                 Ui.Click(dialog, "Ok");
             });
             RecordingClass recording = Ui.Open(Path.ChangeExtension(csv, "herf4"));

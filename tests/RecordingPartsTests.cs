@@ -255,8 +255,8 @@ namespace MelriNo.Recording.Tests
                     Ui.Find<CheckBox>(dialog, box).Checked = true;
                 }
                 Ui.Find<CheckBox>(dialog, "UseChannelVisibilityCheckBox").Checked = false;
-                Ui.Click(dialog, "ApplyToCurrentRecordingButton");
                 Ui.Click(dialog, "ApplyToAllRecordingsButton");
+                Ui.Click(dialog, "ApplyToCurrentRecordingButton");
                 Ui.Click(dialog, "Ok");
             });
             foreach (string path in new[] { current, other })

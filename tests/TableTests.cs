@@ -63,8 +63,12 @@ namespace MelriNo.Recording.Tests
 
                 Settings(form, "Ok", s =>
                 {
-                    Combo(s, "TimeMode").SelectedIndex = 1;
                     Combo(s, "TimeFormatMode").SelectedIndex = 1;
+                    Combo(s, "TimeMode").SelectedIndex = 1;
+                    Assert.False(Combo(s, "TimeFormat").Enabled);
+                    Combo(s, "TimeMode").SelectedIndex = 0;
+                    Assert.True(Combo(s, "TimeFormat").Enabled);
+                    Combo(s, "TimeMode").SelectedIndex = 1;
                     Assert.True(Combo(s, "TimeFormatDecimals").Enabled);
                     Combo(s, "TimeFormatDecimals").SelectedIndex = 0;
                 });

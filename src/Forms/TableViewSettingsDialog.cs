@@ -45,6 +45,7 @@ namespace MelriNo.Recording.Forms
                 int mode = this.view.Time.Absolute ? 1 : 0;
                 this.page.InsertComboListBox<string>("TimeMode",
                     mode, 20, new List<string>(){Texts.RunningTime,Texts.DateTime});
+                this.page.AddIndexChangedEvent(this.TimeFormatModeChanged);
                 this.page.Stretch();
             }
 
@@ -104,12 +105,12 @@ namespace MelriNo.Recording.Forms
         }
 
         /// <summary>
-        /// Only changes of "TimeFormatMode" call this, so switching "TimeMode" alone does not
-        /// refresh the enabled state.
+        /// Changes of "TimeFormatMode" and "TimeMode" call this; both choices set the enabled
+        /// state.
         /// </summary>
         private void TimeFormatModeChanged(MelriNo.Forms.PageClass sender, MelriNo.Forms.PageEventArgs e)
         {
-            bool timespan = sender.GetSelectedIndex(e.Name) == 1;
+            bool timespan = sender.GetSelectedIndex("TimeFormatMode") == 1;
             bool dateTime = false;
             if (this.view.Time.MetaData.AbsolutFormatIsPossible)
             {

@@ -19,8 +19,8 @@ namespace MelriNo.Recording.Import.Forms
 		private PageClass page;
 		private RecordingClass recording;
 		/// <summary>
-		/// Decides both whether OK is enabled and whether the preview shows a table or the raw
-		/// lines.
+		/// Decides whether the preview shows a table or the raw lines, and, with the page's field
+		/// errors, whether OK is enabled.
 		/// </summary>
 		private ResultClass pageResult = false;
 
@@ -217,6 +217,7 @@ namespace MelriNo.Recording.Import.Forms
 					page.SetChecked("othersButton", true);
 				}
 			}
+			Draw();
 		}
 
 		private void CheckChangedEventSub1(PageClass sender, PageEventArgs e)
@@ -266,6 +267,7 @@ namespace MelriNo.Recording.Import.Forms
 			}
 
 			page.SetError("timeTxt", "", lengthResult.ErrorMessage);
+			Draw();
 		}
 
 		private void CheckChangedEventSub2(PageClass sender, PageEventArgs e)
@@ -306,8 +308,7 @@ namespace MelriNo.Recording.Import.Forms
 			page.GetControl("CsvValues").Invalidate();
 
 			//Refresh Messages
-			base.BaseDialog.Footer.SetEnabled(FooterButtonEnum.Ok, !page.HasError());
-			base.BaseDialog.Footer.SetEnabled(FooterButtonEnum.Ok, pageResult);
+			base.BaseDialog.Footer.SetEnabled(FooterButtonEnum.Ok, !page.HasError() && pageResult);
 		}
 
 		/// <summary>

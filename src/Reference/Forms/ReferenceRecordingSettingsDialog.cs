@@ -171,6 +171,7 @@ namespace MelriNo.Recording.Reference.Forms
         {
             // Documents that are not recordings are skipped, and so is the reference recording
             // itself.
+            this.UpdateData();
             for (int i=0; i<this.documentManager.OpenDocuments.Count; i++)
             {
                 RecordingClass recording = this.documentManager.OpenDocuments[i] as RecordingClass;
@@ -187,8 +188,8 @@ namespace MelriNo.Recording.Reference.Forms
         #endregion
 
         /// <summary>
-        /// Copies every check box into the settings object. It runs on Ok and before the
-        /// current-recording actions.
+        /// Copies every check box into the settings object. It runs on Ok and before each
+        /// apply action.
         /// </summary>
         private void UpdateData()
         {
