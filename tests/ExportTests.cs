@@ -135,6 +135,16 @@ namespace MelriNo.Recording.Tests
             Assert.Equal(new[] { "a.txt", "b.txt" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(name => name));
             Assert.Equal(Table[2], File.ReadAllLines(Path.Combine(output, "b.txt"))[2].Split('\t'));
 
+            Ui.Answer((object)null);
+            Drive(paths, form =>
+            {
+                Ui.SetText(form, "ExportFolderTextBox", folder);
+                Select(form, "ModeComboListBox", 0);
+                Select(form, "FileNameComboListBox", 1);
+                Assert.False(Run(form), "the cancelled name prompt still exported");
+            });
+            Assert.False(File.Exists(Path.Combine(folder, "a.txt")));
+
             string target = Path.Combine(folder, "chosen.txt");
             Export(folder, paths, form =>
             {
@@ -142,6 +152,10 @@ namespace MelriNo.Recording.Tests
                 Select(form, "FileNameComboListBox", 1);
             }, target);
             Assert.Equal(Table.Select(row => string.Join("\t", row)), File.ReadAllLines(target));
+
+            string missing = Path.Combine(folder, "missing");
+            Export(missing, paths, form => Select(form, "ModeComboListBox", 1), MessageResultEnum.Yes);
+            Assert.Equal(new[] { "a.txt", "b.txt" }, Directory.GetFiles(missing).Select(Path.GetFileName).OrderBy(name => name));
         }
 
         [Fact]

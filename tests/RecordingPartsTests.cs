@@ -170,7 +170,7 @@ namespace MelriNo.Recording.Tests
             File.WriteAllBytes(big, new byte[11 * 1024 * 1024]);
             string saveFolder = Path.Combine(folder, "single"), multiFolder = Path.Combine(folder, "multi");
             Directory.CreateDirectory(saveFolder);
-            Directory.CreateDirectory(multiFolder);
+            Directory.CreateDirectory(Path.Combine(multiFolder, "b.txt"));
             var asked = Ui.Answer(new[] { a, b, big, c }, null, Path.Combine(saveFolder, "copy.txt"), multiFolder);
             string[] listed = null;
             Ui.Drive(() => Example.Main(new[] { "attachments", path }), dialog =>
@@ -195,7 +195,9 @@ namespace MelriNo.Recording.Tests
             Assert.Contains("big.bin", asked[1]);
             Assert.DoesNotContain("c.txt", asked[1]);
             Assert.Equal("alpha", File.ReadAllText(Path.Combine(saveFolder, "copy.txt")));
-            Assert.Equal("beta", File.ReadAllText(Path.Combine(multiFolder, "b.txt")));
+            Assert.Equal("alpha", File.ReadAllText(Path.Combine(multiFolder, "a.txt")));
+            Assert.StartsWith("ShowResultMessage", asked[4]);
+            Assert.Contains("b.txt", asked[4]);
             Assert.Equal("a.txt", Ui.Open(path).Attachments.GetAttachmentList().Single().Name);
 
             asked = Ui.Answer();
@@ -217,8 +219,10 @@ namespace MelriNo.Recording.Tests
             string name = Guid.NewGuid().ToString("N") + ".txt";
             File.WriteAllText(Path.Combine(folder, name), "shown");
             Ui.Answer(new[] { Path.Combine(folder, name) });
+            Form shown = null;
             Ui.Drive(() => Example.Main(new[] { "attachments", path }), dialog =>
             {
+                shown = dialog;
                 Ui.Click(dialog, "Add");
                 Ui.Find<ListBox>(dialog, "AttachmentsListBox").SetSelected(0, true);
                 Application.RaiseIdle(EventArgs.Empty);
@@ -226,6 +230,9 @@ namespace MelriNo.Recording.Tests
                 Ui.Click(dialog, "Cancel");
             });
             Assert.Equal("shown", File.ReadAllText(Path.Combine(Path.GetTempPath(), name)));
+            Ui.Find<ListBox>(shown, "AttachmentsListBox").ClearSelected();
+            Application.RaiseIdle(EventArgs.Empty);
+            Assert.True(Ui.Find<Button>(shown, "View").Enabled, "the closed dialog still follows the idle loop");
         }
 
         [Fact]

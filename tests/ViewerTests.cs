@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using MelriNo.Forms;
 using MelriNo.Recording.Forms;
@@ -103,6 +104,26 @@ namespace MelriNo.Recording.Tests
                 Ui.Answer(MessageResultEnum.No);
                 form.Close();
             }
+        }
+
+        [Fact]
+        public void FailedSaveShowsTheErrorAndClosingWithYesKeepsTheWindow()
+        {
+            string folder = Ui.TempFolder();
+            RecordingClass recording = Program.Open(Ui.WriteRecording(folder));
+            recording.FilePath = Path.Combine(folder, "missing", "rec.herf4");
+            recording.MetaData.BeginEdit();
+            recording.MetaData.Common.Comment = "changed";
+            recording.MetaData.EndEdit();
+            GraphicViewForm form = new GraphicViewForm(recording);
+            form.Show();
+            var asked = Ui.Answer(null, MessageResultEnum.Yes, null, MessageResultEnum.No);
+            Ui.ClickTool(form, "toolSaveItem");
+            form.Close();
+            Application.DoEvents();
+            Assert.True(form.Visible, "the unsaved recording's window closed");
+            form.Close();
+            Assert.Equal(new[] { "ShowResultMessage", "ShowMemoMessage", "ShowResultMessage", "ShowMemoMessage" }, asked.Select(text => text.Split(':')[0]));
         }
 
         [Fact]

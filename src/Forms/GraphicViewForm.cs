@@ -43,7 +43,7 @@ namespace MelriNo.Recording.Forms {
 
 		/// <summary>
 		/// The close is cancelled up front, so Cancel or a dismissed dialog keeps the form open.
-		/// Only Yes or No clears the cancel again.
+		/// No clears the cancel again, and so does Yes once the recording is saved.
 		/// </summary>
 		private void GraphicViewForm_FormClosing(object sender, FormClosingEventArgs e) {
 			if (recording.IsModified()) {
@@ -55,7 +55,7 @@ namespace MelriNo.Recording.Forms {
 					// The handlers called from here never read the event args, so passing null is
 					// accepted.
 					toolSaveItem_Click(sender, null);
-					e.Cancel = false;
+					e.Cancel = recording.IsModified();
 				}
 				else if (res == MessageResultEnum.No) {
 					e.Cancel = false;
@@ -104,7 +104,10 @@ namespace MelriNo.Recording.Forms {
 			}
 
 			if (isHerforfive) {
-				recording.SaveToFile();
+				ResultClass result = recording.SaveToFile();
+				if (!result) {
+					StandardWindows.ShowResultMessage(result);
+				}
 			}
 			else {
 				toolSaveAsItem_Click(sender, e);

@@ -97,8 +97,9 @@ namespace MelriNo.Recording.Forms
             baseDialog.Footer.ButtonClick += FooterButtonClick;
 
             // Without complete settings the comment page is never added, so every later page sits
-            // one index earlier. For example, a requested index 2 (the first channel) becomes 1.
-            if (!showCompleteSettings)
+            // one index earlier. For example, a requested index 2 (the first channel) becomes 1,
+            // while the common page keeps index 0.
+            if (!showCompleteSettings && pageIndex > 0)
             {
                 pageIndex--;
             }

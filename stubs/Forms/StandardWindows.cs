@@ -64,12 +64,18 @@ namespace MelriNo.Forms
 
         public static PathClass PromptForSingleOpen(string extension, string filter)
         {
-            return PromptForOpen("PromptForSingleOpen", extension, filter, false).FirstOrDefault() ?? (PathClass)"";
+            return PromptForSingleOpen(null, extension, filter);
+        }
+
+        /// <summary>Asks for a file to open, starting in the folder path.</summary>
+        public static PathClass PromptForSingleOpen(PathClass path, string extension, string filter)
+        {
+            return PromptForOpen("PromptForSingleOpen", path, extension, filter, false).FirstOrDefault() ?? (PathClass)"";
         }
 
         public static IList<PathClass> PromptForMultipleOpen(string extension, string filter)
         {
-            return PromptForOpen("PromptForMultipleOpen", extension, filter, true);
+            return PromptForOpen("PromptForMultipleOpen", null, extension, filter, true);
         }
 
         /// <summary>Asks for a folder, starting at path.</summary>
@@ -82,7 +88,7 @@ namespace MelriNo.Forms
             }
         }
 
-        private static IList<PathClass> PromptForOpen(string kind, string extension, string filter, bool multiple)
+        private static IList<PathClass> PromptForOpen(string kind, PathClass path, string extension, string filter, bool multiple)
         {
             if (TestAnswer != null)
             {
@@ -90,7 +96,7 @@ namespace MelriNo.Forms
                 IEnumerable many = answer is string || answer is PathClass ? new[] { answer } : answer as IEnumerable;
                 return (many ?? new object[0]).Cast<object>().Select(ToPath).Where(p => !PathClass.IsNullOrEmpty(p)).ToList();
             }
-            using (OpenFileDialog dialog = new OpenFileDialog { Multiselect = multiple, CheckFileExists = true })
+            using (OpenFileDialog dialog = new OpenFileDialog { Multiselect = multiple, CheckFileExists = true, InitialDirectory = (string)path ?? "" })
             {
                 Prepare(dialog, extension, filter);
                 return dialog.ShowDialog() == DialogResult.OK

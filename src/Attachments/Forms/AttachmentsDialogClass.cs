@@ -45,9 +45,6 @@ namespace MelriNo.Recording.Attachments.Forms
             // Must run before any save prompt, since both default folders are used there.
             ReadFromApplicationSettings();
 
-            // Button enabling is recomputed whenever the message queue runs empty, so it follows
-            // selection changes without any list event.
-            System.Windows.Forms.Application.Idle += new EventHandler(OnIdle);
             base.BaseDialog.Closing += new DialogCancelEventHandler(OnClosing);
 
             RefreshData();
@@ -58,6 +55,7 @@ namespace MelriNo.Recording.Attachments.Forms
             // Runs on every close, including Cancel, so folder choices made during the session are
             // always persisted.
             WriteToApplicationSettings();
+            System.Windows.Forms.Application.Idle -= new EventHandler(OnIdle);
         }
 
         private void OnIdle(object sender, EventArgs e)
@@ -99,6 +97,10 @@ namespace MelriNo.Recording.Attachments.Forms
                         if (result)
                         {
                             Process.Start((string)tempFile);
+                        }
+                        else
+                        {
+                            StandardWindows.ShowResultMessage(result);
                         }
                     }
                     catch (Exception exception)
@@ -146,7 +148,11 @@ namespace MelriNo.Recording.Attachments.Forms
                             // Replace only the filename within the path "file" with the name of the
                             // current attachment.
                             file = file.ReplaceFileName(GetAttachmentFileName(attachments[scan].Name));
-                            FileUtilities.WriteMemoryStream(file, attachments[scan].Content);
+                            ResultClass result = FileUtilities.WriteMemoryStream(file, attachments[scan].Content);
+                            if (!result)
+                            {
+                                StandardWindows.ShowResultMessage(result);
+                            }
                         }
                     }
                 }
@@ -260,6 +266,9 @@ namespace MelriNo.Recording.Attachments.Forms
 
         public MessageResultEnum ShowModal()
         {
+            // Button enabling is recomputed whenever the message queue runs empty, so it follows
+            // selection changes without any list event. OnClosing removes the handler again.
+            System.Windows.Forms.Application.Idle += new EventHandler(OnIdle);
             return base.BaseDialog.ShowModal();
         }
 

@@ -226,10 +226,12 @@ namespace MelriNo.Recording.Export.Forms
                             exportSettings.Extension,
                             string.Format(Texts.EdFilter, exportSettings.Extension, exportSettings.Extension));
 
+                        // Cancelling the save prompt returns without scheduling an export.
                         if (!PathClass.IsNullOrEmpty(fileName))
                         {
                             exportSettings.Path = fileName;
                         }
+                        else { return; }
                     }
                     else
                     {
@@ -486,7 +488,7 @@ namespace MelriNo.Recording.Export.Forms
             }
 
             ResultClass result;
-            if (exportSettings.Mode != ModeEnum.CurrentDocument || exportSettings.FileNameSettings != FileNameEnum.AskForNewFilename)
+            if ((ModeEnum)page.GetSelectedIndex("ModeComboListBox") != ModeEnum.CurrentDocument || (FileNameEnum)page.GetSelectedIndex("FileNameComboListBox") != FileNameEnum.AskForNewFilename)
             {
                 page.ClearError("ExportFolderTextBox");
 

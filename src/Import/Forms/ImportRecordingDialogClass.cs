@@ -252,8 +252,12 @@ namespace MelriNo.Recording.Import.Forms
 			ResultClass lengthResult = Validator.ValidateInputLength(str, 1, 5);
 			page.SetError("timeTxt", "", lengthResult.ErrorMessage);
 
-			// The add-time option is applied only when the text parses as a double.
-			lengthResult = ParseExtensions.TryParseDouble(str, out dValue);
+			// The add-time option is applied only when the text has a valid length and parses as a
+			// double.
+			if (lengthResult)
+			{
+				lengthResult = ParseExtensions.TryParseDouble(str, out dValue);
+			}
 			if (lengthResult)
 			{
 				if (page.GetChecked("addTimeButton"))

@@ -293,7 +293,7 @@ namespace MelriNo.Recording.Pdf.Forms
             {
                 path = path.ReplaceFileName("");
                 // The filter offers the same three extensions that ValidateDetailPageData accepts.
-                filename = StandardWindows.PromptForSingleOpen("jpg",
+                filename = StandardWindows.PromptForSingleOpen(path, "jpg",
                     string.Format(Texts.HfdFilter, FileExtensions.WithDot("jpg"), FileExtensions.WithDot("bmp"), FileExtensions.WithDot("png")));
             }
             else
