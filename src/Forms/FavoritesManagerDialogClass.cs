@@ -28,11 +28,11 @@ namespace MelriNo.Recording.Forms
 
       BaseDialog.PageBox.Add(page);
 
-      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FmdAdd, FooterButtonEnum.FooterApplicationSpecific4);
-      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FavShow, FooterButtonEnum.FooterApplicationSpecific1);
-      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FavRename, FooterButtonEnum.FooterApplicationSpecific3);
-      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FavDelete, FooterButtonEnum.FooterApplicationSpecific2);
-      BaseDialog.Footer.InsertStandardButton(FooterButtonEnum.ButtonClose);
+      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FmdAdd, FooterButtonEnum.ApplicationSpecific4);
+      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FavShow, FooterButtonEnum.ApplicationSpecific1);
+      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FavRename, FooterButtonEnum.ApplicationSpecific3);
+      BaseDialog.Footer.InsertApplicationSpecificButton(Texts.FavDelete, FooterButtonEnum.ApplicationSpecific2);
+      BaseDialog.Footer.InsertStandardButton(FooterButtonEnum.Close);
       BaseDialog.Footer.ButtonClick += FooterButtonsClick;
 
       // Sets the footer button states once before anything is selected, so Show, Rename and Delete
@@ -46,17 +46,17 @@ namespace MelriNo.Recording.Forms
     void EntryListBoxDoubleClicked (PageClass sender, PageEventArgs e)
     {
       // A double-click takes the same path as the Show button, so Entry is set the same way.
-      FooterButtonsClick(BaseDialog.Footer, new FooterEventArgs(BaseDialog, FooterButtonEnum.FooterApplicationSpecific1, false));
+      FooterButtonsClick(BaseDialog.Footer, new FooterEventArgs(BaseDialog, FooterButtonEnum.ApplicationSpecific1, false));
     }
 
 
     void EntryListBoxSelectionChanged (PageClass sender, PageEventArgs e)
     {
       // Delete works on one or more selected entries.
-      BaseDialog.Footer.SetEnabled (FooterButtonEnum.FooterApplicationSpecific2, page.GetSelectedItems<FavoritesClass.EntryClass> (e.Name).Count > 0);
+      BaseDialog.Footer.SetEnabled (FooterButtonEnum.ApplicationSpecific2, page.GetSelectedItems<FavoritesClass.EntryClass> (e.Name).Count > 0);
       // Rename and Show need exactly one selected entry.
-      BaseDialog.Footer.SetEnabled (FooterButtonEnum.FooterApplicationSpecific3, page.GetSelectedItems<FavoritesClass.EntryClass> (e.Name).Count == 1);
-      BaseDialog.Footer.SetEnabled (FooterButtonEnum.FooterApplicationSpecific1, page.GetSelectedItems<FavoritesClass.EntryClass> (e.Name).Count == 1);
+      BaseDialog.Footer.SetEnabled (FooterButtonEnum.ApplicationSpecific3, page.GetSelectedItems<FavoritesClass.EntryClass> (e.Name).Count == 1);
+      BaseDialog.Footer.SetEnabled (FooterButtonEnum.ApplicationSpecific1, page.GetSelectedItems<FavoritesClass.EntryClass> (e.Name).Count == 1);
     }
 
 
@@ -64,7 +64,7 @@ namespace MelriNo.Recording.Forms
     void FooterButtonsClick (FooterClass sender, FooterEventArgs e)
     {
       // remove
-      if (e.Button == FooterButtonEnum.FooterApplicationSpecific2)
+      if (e.Button == FooterButtonEnum.ApplicationSpecific2)
       {
         // Keeps the dialog open after deleting, so the user can go on editing the list.
         e.CloseDialog = false;
@@ -83,27 +83,27 @@ namespace MelriNo.Recording.Forms
       }
 
       // show
-      else if (e.Button == FooterButtonEnum.FooterApplicationSpecific1)
+      else if (e.Button == FooterButtonEnum.ApplicationSpecific1)
       {
         // Entry is set only here, so callers read it as null unless Show was used.
         Entry = page.GetSelectedItem<FavoritesClass.EntryClass> ("EntryListBox");
       }
 
       // rename favourite
-      else if (e.Button == FooterButtonEnum.FooterApplicationSpecific3)
+      else if (e.Button == FooterButtonEnum.ApplicationSpecific3)
       {
         RenameFavoritesDialogClass renameFavorites = new RenameFavoritesDialogClass (page.GetSelectedItem<FavoritesClass.EntryClass> ("EntryListBox"));
-        if (renameFavorites.ShowModal() == MessageResultEnum.ResultOk)
+        if (renameFavorites.ShowModal() == MessageResultEnum.Ok)
         {
           Refresh (recording);
         }
       }
 
       // add view
-      else if (e.Button == FooterButtonEnum.FooterApplicationSpecific4)
+      else if (e.Button == FooterButtonEnum.ApplicationSpecific4)
       {
         AddFavoritesDialogClass addFavoritesDialog = new AddFavoritesDialogClass(recording, recording.ViewManager.SelectedView);
-        if (addFavoritesDialog.ShowModal() == MessageResultEnum.ResultOk) 
+        if (addFavoritesDialog.ShowModal() == MessageResultEnum.Ok) 
         {
           Refresh(recording);
         }

@@ -200,7 +200,7 @@ namespace MelriNo.Recording.Forms
       else if (e.Button == FooterButtonEnum.Set)
       {
         TableViewSettingsDialog dialog = new TableViewSettingsDialog(tableView);
-        if (dialog.ShowModal() == MessageResultEnum.OK)
+        if (dialog.ShowModal() == MessageResultEnum.Ok)
         {
           // Redraws only when the settings dialog is confirmed with OK.
           tableView.Refresh();

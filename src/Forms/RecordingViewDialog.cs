@@ -93,7 +93,7 @@ namespace MelriNo.Recording.Forms
                 baseDialog.PageBox.Add(CreateChannelPage(channel));
             }
 
-            baseDialog.Footer.InsertMessageButtons(MessageButtonsEnum.OK);
+            baseDialog.Footer.InsertMessageButtons(MessageButtonsEnum.Ok);
             baseDialog.Footer.ButtonClick += FooterButtonClick;
 
             // Without complete settings the comment page is never added, so every later page sits
@@ -767,7 +767,7 @@ namespace MelriNo.Recording.Forms
 
         void FooterButtonClick(FooterClass sender, FooterEventArgs e)
         {
-            if (e.Button == FooterButtonEnum.OK)
+            if (e.Button == FooterButtonEnum.Ok)
             {
                 // Validation must finish before UpdateData, because the parse helpers assume valid
                 // text. Any error keeps the dialog open and nothing is written.

@@ -25,7 +25,7 @@ namespace MelriNo.Recording.Forms
 
       BaseDialog.PageBox.Add(page);
 
-      BaseDialog.Footer.InsertMessageButtons(MessageButtonsEnum.Ok | MessageButtonsEnum.Cancel);
+      BaseDialog.Footer.InsertMessageButtons(MessageButtonsEnum.OkCancel);
       BaseDialog.Footer.ButtonClick += new FooterEventHandler(FooterButtonsClick);
     }
 
@@ -33,13 +33,13 @@ namespace MelriNo.Recording.Forms
     void FooterButtonsClick(FooterClass sender, FooterEventArgs e)
     {
       // OK
-      if (e.Button == FooterButtonEnum.ButtonOk)
+      if (e.Button == FooterButtonEnum.Ok)
       {
         if (ValidateData())
         {
           // The entry is changed only after validation passes. Cancel leaves the entry untouched.
           entry.Name = page.GetText("NameTextBox");
-          e.Dialog.CloseModal(MessageResultEnum.ResultOk);
+          e.Dialog.CloseModal(MessageResultEnum.Ok);
         }
 
         // error messages
@@ -52,9 +52,9 @@ namespace MelriNo.Recording.Forms
       }
 
       // cancel
-      else if (e.Button == FooterButtonEnum.ButtonCancel)
+      else if (e.Button == FooterButtonEnum.Cancel)
       {
-        e.Dialog.CloseModal(MessageResultEnum.ResultCancel);
+        e.Dialog.CloseModal(MessageResultEnum.Cancel);
       }
     } // void FooterButtonsClick (Sender, e)
 

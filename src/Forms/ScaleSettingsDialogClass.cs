@@ -30,7 +30,7 @@ namespace MelriNo.Recording.Forms
             page = CreatePage();
             this.BaseDialog.PageBox.Add(page);
 
-            this.BaseDialog.Footer.InsertMessageButtons(MessageButtonsEnum.OK);
+            this.BaseDialog.Footer.InsertMessageButtons(MessageButtonsEnum.Ok);
             this.BaseDialog.Footer.ButtonClick += new FooterEventHandler(FooterButtonClick);
             
             RefreshData();
@@ -137,7 +137,7 @@ namespace MelriNo.Recording.Forms
         
         void FooterButtonClick(FooterClass sender, FooterEventArgs e)
         {
-            if(e.Button == FooterButtonEnum.OK)
+            if(e.Button == FooterButtonEnum.Ok)
             {
                 UpdateData();
                 // No validation is done: every value is a list index, so OK always closes the

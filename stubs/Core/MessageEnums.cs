@@ -2,16 +2,13 @@
 namespace MelriNo
 {
     /// <summary>
-    /// How a message box or dialog was closed. Names that mean the same button share one value.
+    /// How a message box or dialog was closed.
     /// </summary>
     public enum MessageResultEnum
     {
         None = 0,
         Ok = 1,
-        OK = Ok,
-        ResultOk = Ok,
         Cancel = 2,
-        ResultCancel = Cancel,
         Yes = 3,
         No = 4,
     }
@@ -22,12 +19,9 @@ namespace MelriNo
     public enum MessageButtonsEnum
     {
         Ok = 0,
-        OK = Ok,
         OkCancel = 1,
-        OKCancel = OkCancel,
         YesNo = 2,
         YesNoCancel = 3,
-        Cancel = 4,
     }
 
     /// <summary>
@@ -37,12 +31,8 @@ namespace MelriNo
     {
         None = 0,
         Information = 1,
-        InfoCircle = Information,
         Question = 2,
-        QuestionCircle = Question,
         Warning = 3,
-        Exclamation = Warning,
-        ExclamationTriangle = Warning,
         Error = 4,
     }
 }

@@ -3,13 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 
 namespace MelriNo.Forms
 {
     /// <summary>
-    /// The button row of a dialog. Each button's Control.Name is the canonical name of its
+    /// The button row of a dialog. Each button's Control.Name is the name of its
     /// FooterButtonEnum value ("Ok", "Cancel", "Close", "ApplicationSpecific1", ...). A click raises
     /// ButtonClick; afterwards, if e.CloseDialog is true, the dialog closes with the button's result.
     /// </summary>
@@ -52,7 +51,7 @@ namespace MelriNo.Forms
             {
                 case FooterButtonEnum.Ok: text = "OK"; break;
                 case FooterButtonEnum.SaveAs: text = "Save as..."; break;
-                default: text = CanonicalName(button); break;
+                default: text = button.ToString(); break;
             }
             InsertApplicationSpecificButton(text, button);
             if (ClosesByDefault(button)) closing.Add(button);
@@ -64,7 +63,7 @@ namespace MelriNo.Forms
         /// </summary>
         public void InsertApplicationSpecificButton(string text, FooterButtonEnum button)
         {
-            Button b = new Button { Text = text, Name = CanonicalName(button), AutoSize = true, MinimumSize = new Size(80, 26),
+            Button b = new Button { Text = text, Name = button.ToString(), AutoSize = true, MinimumSize = new Size(80, 26),
                 Enabled = !enabledStates.TryGetValue(button, out bool enabled) || enabled };
             b.Click += (s, e) => OnClick(button);
             buttons[button] = b;
@@ -113,13 +112,6 @@ namespace MelriNo.Forms
                 case FooterButtonEnum.No: return MessageResultEnum.No;
                 default: return MessageResultEnum.Cancel;
             }
-        }
-
-        /// <summary>The first declared name of the value (the aliases come after the canonical names).</summary>
-        internal static string CanonicalName(FooterButtonEnum button)
-        {
-            return typeof(FooterButtonEnum).GetFields(BindingFlags.Public | BindingFlags.Static)
-                .First(f => (FooterButtonEnum)f.GetValue(null) == button).Name;
         }
     }
 }

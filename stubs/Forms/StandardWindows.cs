@@ -140,12 +140,12 @@ namespace MelriNo.Forms
             }
         }
 
-        /// <summary>The buttons of a set; "Ok | Cancel" is taken as OkCancel.</summary>
+        /// <summary>The buttons of a set.</summary>
         internal static MessageBoxButtons ToBoxButtons(MessageButtonsEnum buttons)
         {
             if (buttons == MessageButtonsEnum.YesNoCancel) return MessageBoxButtons.YesNoCancel;
             if (buttons == MessageButtonsEnum.YesNo) return MessageBoxButtons.YesNo;
-            if (buttons == MessageButtonsEnum.OkCancel || buttons == (MessageButtonsEnum.Ok | MessageButtonsEnum.Cancel)) return MessageBoxButtons.OKCancel;
+            if (buttons == MessageButtonsEnum.OkCancel) return MessageBoxButtons.OKCancel;
             return MessageBoxButtons.OK;
         }
     }

@@ -165,7 +165,7 @@ namespace MelriNo.Recording.Export.Forms
                         
             BaseDialog.PageBox.Add(page);
 
-            BaseDialog.Footer.InsertApplicationSpecificButton(Texts.EdExport, FooterButtonEnum.OK);
+            BaseDialog.Footer.InsertApplicationSpecificButton(Texts.EdExport, FooterButtonEnum.Ok);
             BaseDialog.Footer.InsertStandardButton(FooterButtonEnum.Cancel);
             BaseDialog.Footer.ButtonClick += FooterButtonClickEvent;
 
@@ -241,7 +241,7 @@ namespace MelriNo.Recording.Export.Forms
 
                         if (FileUtilities.Exists(fileName))
                         {
-                            MessageResultEnum result = StandardWindows.ShowMessage(MessageIconEnum.QuestionCircle,
+                            MessageResultEnum result = StandardWindows.ShowMessage(MessageIconEnum.Question,
                                 BaseDialog.Header.Caption,
                                 string.Format(Texts.FileExists, fileName),
                                 MessageButtonsEnum.YesNo);
@@ -261,12 +261,12 @@ namespace MelriNo.Recording.Export.Forms
                     {
                         if (DirectoryUtilities.Exists(exportSettings.Path))
                         {
-                            MessageResultEnum result = StandardWindows.ShowMessage(MessageIconEnum.ExclamationTriangle,
+                            MessageResultEnum result = StandardWindows.ShowMessage(MessageIconEnum.Warning,
                                 BaseDialog.Header.Caption,
                                 string.Format(Texts.DirectoryExists, exportSettings.Path),
-                                MessageButtonsEnum.OKCancel);
+                                MessageButtonsEnum.OkCancel);
 
-                            if (result != MessageResultEnum.OK) { return; }
+                            if (result != MessageResultEnum.Ok) { return; }
                         }
 
                         exportSettings.ExportFolder = directoryName;
@@ -502,7 +502,7 @@ namespace MelriNo.Recording.Export.Forms
                         // The missing output directory may be created here, before the export
                         // starts. If the user declines or creation fails, the field is marked as
                         // an error.
-                        MessageResultEnum messageResult = StandardWindows.ShowMessage(MessageIconEnum.InfoCircle, Texts.CreateDirectoryCaption, Texts.CreateDirectoryMessage, MessageButtonsEnum.YesNo);
+                        MessageResultEnum messageResult = StandardWindows.ShowMessage(MessageIconEnum.Information, Texts.CreateDirectoryCaption, Texts.CreateDirectoryMessage, MessageButtonsEnum.YesNo);
                         if (messageResult == MessageResultEnum.Yes)
                         {
                             result = DirectoryUtilities.CreateDirectory(directory);

@@ -16,9 +16,7 @@ namespace MelriNo.Recording.Presentation.Pdf
         RecordingStartTime,
         CurrentDateTime,
         PageCount,
-        FirstCommentLine,
-        Graphic = UserGraphic,
-        Text = UserText
+        FirstCommentLine
     }
 
     /// <summary>

@@ -153,7 +153,7 @@ namespace MelriNo.Recording.Pdf.Forms {
               // From 50 estimated pages on, the user must confirm with OK. Cancel leaves the
               // dialog open without scheduling a job.
               if (nrOfPages >= 50) {
-                go = StandardWindows.ShowMessage(MessageIconEnum.Exclamation, "", string.Format(Texts.WarningTablePages, nrOfPages), MessageButtonsEnum.OkCancel) == MessageResultEnum.Ok;
+                go = StandardWindows.ShowMessage(MessageIconEnum.Warning, "", string.Format(Texts.WarningTablePages, nrOfPages), MessageButtonsEnum.OkCancel) == MessageResultEnum.Ok;
               }
             }
             if (go) {

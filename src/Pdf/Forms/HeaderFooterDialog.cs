@@ -90,11 +90,11 @@ namespace MelriNo.Recording.Pdf.Forms
 
             // Only the field for the chosen type is written. The other keeps its old value and
             // reappears if the type is switched back.
-            if (this.currentPart.PartType == HeaderFooterPartTypeEnum.Graphic)
+            if (this.currentPart.PartType == HeaderFooterPartTypeEnum.UserGraphic)
             {
                 this.currentPart.UserGraphic = (PathClass)page.GetText("UserGraphicTextBox");
             }
-            else if (this.currentPart.PartType == HeaderFooterPartTypeEnum.Text)
+            else if (this.currentPart.PartType == HeaderFooterPartTypeEnum.UserText)
             {
                 this.currentPart.UserText = this.detailPage.GetText("UserTextMultilineTextBox");
             }
@@ -105,7 +105,7 @@ namespace MelriNo.Recording.Pdf.Forms
             PageClass page = this.dialog.PageBox.CurrentPage;
             HeaderFooterPartTypeEnum partType = (HeaderFooterPartTypeEnum)page.GetSelectedIndex("DisplayComboListBox");
 
-            if (partType == HeaderFooterPartTypeEnum.Graphic)
+            if (partType == HeaderFooterPartTypeEnum.UserGraphic)
             {
                 string filename = page.GetText("UserGraphicTextBox").Trim();
                 ResultClass result = (ResultClass)true;
@@ -154,7 +154,7 @@ namespace MelriNo.Recording.Pdf.Forms
                 // this validation rather than an earlier one.
                 page.SetError("UserGraphicTextBox", "", result.ErrorMessage);
             }
-            else if (partType == HeaderFooterPartTypeEnum.Text)
+            else if (partType == HeaderFooterPartTypeEnum.UserText)
             {
                 // nothing to do, editing is always valid (empty is possible)
             }
