@@ -41,8 +41,8 @@ namespace MelriNo.Recording.Forms
         /// Text of the current time range as first shown. On OK the range is only parsed back when
         /// the text differs, so an unchanged display cannot cause a loss through reformatting.
         /// </summary>
-        string ogCurrentTimeLowerValue;
-        string ogCurrentTimeUpperValue;
+        string originalCurrentTimeLowerValue;
+        string originalCurrentTimeUpperValue;
 
         /// <summary>
         /// Every per-channel loop below relies on this count. Page names "ChannelPage0" to
@@ -286,8 +286,8 @@ namespace MelriNo.Recording.Forms
                     time.CurrentRange);
                 // These snapshots are taken after SetTimeRange has formatted the values. They are
                 // compared against later on OK.
-                ogCurrentTimeLowerValue = page.GetText("TimeCurrentRangeLowerValue");
-                ogCurrentTimeUpperValue = page.GetText("TimeCurrentRangeUpperValue");
+                originalCurrentTimeLowerValue = page.GetText("TimeCurrentRangeLowerValue");
+                originalCurrentTimeUpperValue = page.GetText("TimeCurrentRangeUpperValue");
             }
             return page;
         }
@@ -493,8 +493,8 @@ namespace MelriNo.Recording.Forms
                 // A plain text comparison: any edit, even one back to an equal value, triggers a
                 // re-parse.
                 bool currentRangeChanged = page.GetText("TimeCurrentRangeLowerValue")
-                    != ogCurrentTimeLowerValue || page.GetText("TimeCurrentRangeUpperValue")
-                    != ogCurrentTimeUpperValue;
+                    != originalCurrentTimeLowerValue || page.GetText("TimeCurrentRangeUpperValue")
+                    != originalCurrentTimeUpperValue;
 
                 if (currentRangeChanged)
                 {
@@ -717,8 +717,8 @@ namespace MelriNo.Recording.Forms
         {
             TimeViewClass time = view.Time;
 
-            string cLValue = page.GetText(lowerName);
-            string cUValue = page.GetText(upperName);
+            string lowerText = page.GetText(lowerName);
+            string upperText = page.GetText(upperName);
 
             double lower = 0;
             double upper = 0;
@@ -728,20 +728,20 @@ namespace MelriNo.Recording.Forms
                 if (timeIsAbsolute)
                 {
                     lower = ValueUtilities.GetTimeSpan(view.Time.MetaData.DateTimeAtZero,
-                            cLValue.ParseDateTime());
+                            lowerText.ParseDateTime());
                     upper = ValueUtilities.GetTimeSpan(view.Time.MetaData.DateTimeAtZero,
-                            cUValue.ParseDateTime());
+                            upperText.ParseDateTime());
                 }
                 else
                 {
-                    lower = cLValue.ParseTimeSpan();
-                    upper = cUValue.ParseTimeSpan();
+                    lower = lowerText.ParseTimeSpan();
+                    upper = upperText.ParseTimeSpan();
                 }
             }
             else
             {
-                lower = cLValue.ParseDouble();
-                upper = cUValue.ParseDouble();
+                lower = lowerText.ParseDouble();
+                upper = upperText.ParseDouble();
             }
 
             return new RangeStruct(lower, upper);

@@ -160,15 +160,15 @@ namespace MelriNo.Recording.Attachments.Forms
             else if (e.Button == FooterButtonEnum.Add)
             {
                 // An empty result means the user cancelled, and nothing happens.
-                IList<PathClass> knownFailings = MelriNo.Forms.StandardWindows.PromptForMultipleOpen("*.*", "*.*|*.*");
-                if (knownFailings.Count > 0)
+                IList<PathClass> files = MelriNo.Forms.StandardWindows.PromptForMultipleOpen("*.*", "*.*|*.*");
+                if (files.Count > 0)
                 {   
                     System.IO.MemoryStream stream;
                     List<PathClass> notAdded = new List<PathClass>();
 
-                    for (int scan = 0; scan < knownFailings.Count; scan++)
+                    for (int scan = 0; scan < files.Count; scan++)
                     {
-                        ResultClass result = FileUtilities.ReadMemoryStream(knownFailings[scan], out stream);
+                        ResultClass result = FileUtilities.ReadMemoryStream(files[scan], out stream);
                         if (result)
                         {
                             // The limit is checked per file against what is already attached,
@@ -176,14 +176,14 @@ namespace MelriNo.Recording.Attachments.Forms
                             // that does not.
                             if (recording.Attachments.MaxSizeNotReached(stream.Length))
                             {
-                                recording.Attachments.Add(knownFailings[scan].FileName, stream);
+                                recording.Attachments.Add(files[scan].FileName, stream);
                             }
                             else
                             {   // Break the loop when max size is exceeded.
                                 // Only the file that hit the size limit is reported. The files
                                 // after it in the selection are neither added nor listed, because
                                 // the loop stops here.
-                                notAdded.Add((PathClass)knownFailings[scan].FileName);
+                                notAdded.Add((PathClass)files[scan].FileName);
                                 break;
                             }
                         }

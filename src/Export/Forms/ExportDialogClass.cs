@@ -57,7 +57,7 @@ namespace MelriNo.Recording.Export.Forms
             "\""};
 
         /// <summary>
-        /// DataFromatCLBIndexChangedEvent selects these entries by position: 1 for text, 2 for
+        /// DataFormatComboListBoxIndexChanged selects these entries by position: 1 for text, 2 for
         /// formatted text, 3 for CSV. The last entry shows the current culture's list separator,
         /// for example "," under en-US and ";" under de-DE.
         /// </summary>
@@ -67,7 +67,7 @@ namespace MelriNo.Recording.Export.Forms
             Texts.Blank,
             string.Format("{0} (\"{1}\")", Texts.SystemDelimiter, CultureInfo.CurrentCulture.TextInfo.ListSeparator)};
 
-        private List<string> columWidthList = new List<string>{
+        private List<string> columnWidthList = new List<string>{
             Texts.NoFixedWidth,
             Texts.IdealWidth};
 
@@ -118,7 +118,7 @@ namespace MelriNo.Recording.Export.Forms
             page.InsertCaptionLabel("", Texts.DataFormat);
             page.InsertComboListBox<string>("DataFormatComboListBox", -1, 25, dataFormatList);
             page.Stretch();
-            page.AddSelectionChangedEvent(DataFromatCLBIndexChangedEvent);
+            page.AddSelectionChangedEvent(DataFormatComboListBoxIndexChanged);
 
             page.InsertCaptionLabel("", Texts.Quotation);
             page.InsertComboBox("QuotationComboBox", "", 25, quotationList);
@@ -129,7 +129,7 @@ namespace MelriNo.Recording.Export.Forms
             page.Stretch();
 
             page.InsertCaptionLabel("", Texts.ColumnWidth);
-            page.InsertComboBox("ColumnWidthComboBox", "", 25, columWidthList);
+            page.InsertComboBox("ColumnWidthComboBox", "", 25, columnWidthList);
             page.Stretch();
 
             page.InsertCaptionLabel("", Texts.Units);
@@ -198,9 +198,9 @@ namespace MelriNo.Recording.Export.Forms
         {
             // Only the current-recording mode (index 0) may ask for a file name. For every other
             // mode the choice is reset to "name from recording", and RefreshControls disables it.
-            if (sender.GetSelectedIndex(e.Name) != 0)
+            if (sender.GetSelectedIndex(e.Name) != (int)ModeEnum.CurrentDocument)
             {
-                sender.SetSelectedIndex("FileNameComboListBox", 0);
+                sender.SetSelectedIndex("FileNameComboListBox", (int)FileNameEnum.NameFromRecording);
             }
             RefreshControls();
         }
@@ -395,46 +395,46 @@ namespace MelriNo.Recording.Export.Forms
         /// </summary>
         private void RefreshControls() 
         {
-            bool flag;
+            bool enabled;
 
             // TDMS disables every text-related option.
-            if (page.GetSelectedIndex("DataFormatComboListBox") == 3)
+            if (page.GetSelectedIndex("DataFormatComboListBox") == (int)DataFormatEnum.Tdms)
             {
-                flag = !(page.GetSelectedIndex("DataFormatComboListBox") == 3);
-                page.SetEnabled("QuotationComboBox", flag);
-                page.SetEnabled("DelimiterComboBox", flag);
-                page.SetEnabled("ColumnWidthComboBox", flag);
-                page.SetEnabled("TimeComboListBox", flag);
-                page.SetEnabled("UnitComboListBox", flag);
-                page.SetEnabled("EncodingComboListBox", flag);
-                page.SetEnabled("FileExtensionTextBox", flag);
+                enabled = !(page.GetSelectedIndex("DataFormatComboListBox") == (int)DataFormatEnum.Tdms);
+                page.SetEnabled("QuotationComboBox", enabled);
+                page.SetEnabled("DelimiterComboBox", enabled);
+                page.SetEnabled("ColumnWidthComboBox", enabled);
+                page.SetEnabled("TimeComboListBox", enabled);
+                page.SetEnabled("UnitComboListBox", enabled);
+                page.SetEnabled("EncodingComboListBox", enabled);
+                page.SetEnabled("FileExtensionTextBox", enabled);
             }
             else
             {
-                flag = true;
-                page.SetEnabled("TimeComboListBox", flag);
-                page.SetEnabled("UnitComboListBox", flag);
-                page.SetEnabled("EncodingComboListBox", flag);
+                enabled = true;
+                page.SetEnabled("TimeComboListBox", enabled);
+                page.SetEnabled("UnitComboListBox", enabled);
+                page.SetEnabled("EncodingComboListBox", enabled);
             }
             
             // This block must stay after the one above: it overrides the enable state of these
             // four controls for every format. Only own formatting lets the user edit them. The
-            // other text formats get fixed values from DataFromatCLBIndexChangedEvent.
-            flag = page.GetSelectedIndex("DataFormatComboListBox") == 4;
-            page.SetEnabled("QuotationComboBox", flag);
-            page.SetEnabled("DelimiterComboBox", flag);
-            page.SetEnabled("ColumnWidthComboBox", flag);
-            page.SetEnabled("FileExtensionTextBox", flag);
+            // other text formats get fixed values from DataFormatComboListBoxIndexChanged.
+            enabled = page.GetSelectedIndex("DataFormatComboListBox") == (int)DataFormatEnum.OwnFormatting;
+            page.SetEnabled("QuotationComboBox", enabled);
+            page.SetEnabled("DelimiterComboBox", enabled);
+            page.SetEnabled("ColumnWidthComboBox", enabled);
+            page.SetEnabled("FileExtensionTextBox", enabled);
 
-            flag = page.GetSelectedIndex("ModeComboListBox") == 0;
-            page.SetEnabled("FileNameComboListBox", flag);
+            enabled = page.GetSelectedIndex("ModeComboListBox") == (int)ModeEnum.CurrentDocument;
+            page.SetEnabled("FileNameComboListBox", enabled);
         }
 
         /// <summary>
         /// Applies per-format presets for quotation, delimiter, column width and extension. TDMS
         /// sets only the extension, and own formatting keeps the current values.
         /// </summary>
-        private void DataFromatCLBIndexChangedEvent(PageClass sender, PageEventArgs e)
+        private void DataFormatComboListBoxIndexChanged(PageClass sender, PageEventArgs e)
         {
             DataFormatEnum dataFormat = (DataFormatEnum)page.GetSelectedIndex(e.Name);
             if (dataFormat == DataFormatEnum.Text)

@@ -104,26 +104,26 @@ namespace MelriNo.Recording.Import.Forms
 
 			page.NextRow();
 			page.InsertRadioButton("tabButton", Texts.IrdTabulator, defaultDelimiter == '\t');
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub1));
+			page.AddCheckedChangedEvent(new PageEventHandler(DelimiterCheckedChanged));
 
 			page.InsertRadioButton("othersButton", Texts.IrdsOtherDelimiter, false);
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub1));
+			page.AddCheckedChangedEvent(new PageEventHandler(DelimiterCheckedChanged));
 			page.InsertTextBox("othersTxt", "", 3, false);
 			// Until a character is typed, the "other" option carries '\0' as its delimiter.
 			page.SetHiddenData<char>("othersButton", '\0');
-			page.AddTextChangedEvent(new PageEventHandler(TextChangedEventSub1));
+			page.AddTextChangedEvent(new PageEventHandler(OtherDelimiterTextChanged));
 
 			page.InsertRadioButton("commaButton", Texts.IrdsComma, defaultDelimiter == ',');
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub1));
+			page.AddCheckedChangedEvent(new PageEventHandler(DelimiterCheckedChanged));
 
 			page.InsertRadioButton("semicolonButton", Texts.IrdsSemicolon, defaultDelimiter == ';');
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub1));
+			page.AddCheckedChangedEvent(new PageEventHandler(DelimiterCheckedChanged));
 
 			page.NextRow();
 			page.InsertRadioButton("fixedWidthButton", Texts.IrdsFixedWith, false);
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub1));
+			page.AddCheckedChangedEvent(new PageEventHandler(DelimiterCheckedChanged));
 
-			// CheckChangedEventSub1 passes this hidden character to Parse. Fixed width uses a
+			// DelimiterCheckedChanged passes this hidden character to Parse. Fixed width uses a
 			// space plus the fixed-width flag.
 			page.SetHiddenData<char>("tabButton", '\t');
 			page.SetHiddenData<char>("commaButton", ',');
@@ -145,22 +145,22 @@ namespace MelriNo.Recording.Import.Forms
 
 			page.NextRow();
 			page.InsertRadioButton("noTimeReferenceButton", Texts.IrdsNoTimeReference, importedRecording.TimeColumn == TimeColumnEnum.NoTimeReference);
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub2));
+			page.AddCheckedChangedEvent(new PageEventHandler(TimeReferenceCheckedChanged));
 			page.SetTooltip("noTimeReferenceButton", Texts.IrdsNoTimeReferenceTooltip);
 
 			page.InsertRadioButton("addTimeButton", Texts.IrdAddTime, false);
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub2));
+			page.AddCheckedChangedEvent(new PageEventHandler(TimeReferenceCheckedChanged));
 			page.SetTooltip("addTimeButton", Texts.IrdAddTimeTooltip);
 			page.InsertTextBox("timeTxt", "1", 3);
 			page.SetTooltip("timeTxt", Texts.IrdAddTimeTooltip);
-			page.AddTextChangedEvent(new PageEventHandler(TextChangedEventSub2));
+			page.AddTextChangedEvent(new PageEventHandler(AddTimeTextChanged));
 
 			page.InsertRadioButton("firstColumnDateTimeButton", Texts.IrdFirstColumnDateTime, importedRecording.TimeColumn == TimeColumnEnum.FirstColumnDateTime);
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub2));
+			page.AddCheckedChangedEvent(new PageEventHandler(TimeReferenceCheckedChanged));
 			page.SetTooltip("firstColumnDateTimeButton", Texts.IrdFirstColumnDateTimeTooltip);
 
 			page.InsertRadioButton("firstColumnSecsButton", Texts.IrdFirstColumnSec, importedRecording.TimeColumn == TimeColumnEnum.FirstColumnSeconds);
-			page.AddCheckedChangedEvent(new PageEventHandler(CheckChangedEventSub2));
+			page.AddCheckedChangedEvent(new PageEventHandler(TimeReferenceCheckedChanged));
 			page.SetTooltip("firstColumnSecsButton", Texts.IrdFirstColumnSecTooltip);
 
 			page.NextRow();
@@ -193,7 +193,7 @@ namespace MelriNo.Recording.Import.Forms
 
 		#region "Methods for Trennzeichen"
 
-		private void TextChangedEventSub1(PageClass sender, PageEventArgs e)
+		private void OtherDelimiterTextChanged(PageClass sender, PageEventArgs e)
 		{
 			string text = page.GetText("othersTxt");
 
@@ -210,7 +210,7 @@ namespace MelriNo.Recording.Import.Forms
 				// character. Otherwise the button is checked instead.
 				if (page.GetChecked("othersButton"))
 				{
-					CheckChangedEventSub1(sender, new PageEventArgs("othersButton"));
+					DelimiterCheckedChanged(sender, new PageEventArgs("othersButton"));
 				}
 				else
 				{
@@ -220,7 +220,7 @@ namespace MelriNo.Recording.Import.Forms
 			Draw();
 		}
 
-		private void CheckChangedEventSub1(PageClass sender, PageEventArgs e)
+		private void DelimiterCheckedChanged(PageClass sender, PageEventArgs e)
 		{
 			// Switching radio buttons notifies the button being unchecked as well. Only the newly
 			// checked one triggers a parse.
@@ -244,25 +244,25 @@ namespace MelriNo.Recording.Import.Forms
 
 		#region "Methods for Zeitreferenz"
 
-		private void TextChangedEventSub2(PageClass sender, PageEventArgs e)
+		private void AddTimeTextChanged(PageClass sender, PageEventArgs e)
 		{
 			double dValue;
 
-			string str = page.GetText("timeTxt");
-			ResultClass lengthResult = Validator.ValidateInputLength(str, 1, 5);
+			string text = page.GetText("timeTxt");
+			ResultClass lengthResult = Validator.ValidateInputLength(text, 1, 5);
 			page.SetError("timeTxt", "", lengthResult.ErrorMessage);
 
 			// The add-time option is applied only when the text has a valid length and parses as a
 			// double.
 			if (lengthResult)
 			{
-				lengthResult = ParseExtensions.TryParseDouble(str, out dValue);
+				lengthResult = ParseExtensions.TryParseDouble(text, out dValue);
 			}
 			if (lengthResult)
 			{
 				if (page.GetChecked("addTimeButton"))
 				{
-					CheckChangedEventSub2(sender, new PageEventArgs("addTimeButton"));
+					TimeReferenceCheckedChanged(sender, new PageEventArgs("addTimeButton"));
 				}
 				else
 				{
@@ -274,13 +274,13 @@ namespace MelriNo.Recording.Import.Forms
 			Draw();
 		}
 
-		private void CheckChangedEventSub2(PageClass sender, PageEventArgs e)
+		private void TimeReferenceCheckedChanged(PageClass sender, PageEventArgs e)
 		{
 			if (sender.GetChecked(e.Name) == false)
 				return;
 
 			// The time option is read from the page state rather than from e.Name, so it also
-			// works when called directly from TextChangedEventSub2.
+			// works when called directly from AddTimeTextChanged.
 			if (page.GetChecked("noTimeReferenceButton"))
 			{
 				pageResult = importedRecording.Parse(TimeColumnEnum.NoTimeReference);

@@ -45,7 +45,7 @@ namespace MelriNo.Recording.Reference
         /// <summary>
         /// Makes an open recording the reference.
         /// </summary>
-        public void SetReferenceReferenceRecording(RecordingClass recording)
+        public void SetReferenceRecording(RecordingClass recording)
         {
             reference = recording;
             Settings.ReferenceRecordingPath = recording.FilePath;

@@ -155,7 +155,7 @@ namespace MelriNo.Recording.Reference.Forms
             // the reference changes.
             this.UpdateData();
             this.UpdateReferenceRecording((string)this.currentRecording.FilePath);
-            this.manager.SetReferenceReferenceRecording(this.currentRecording);
+            this.manager.SetReferenceRecording(this.currentRecording);
         }
 
         private void ApplyToCurrentRecordingButtonClick(PageClass sender, PageEventArgs e)
