@@ -41,10 +41,8 @@ namespace MelriNo.Recording.Forms
 			{
 				if (ValidateData())
 				{
-					string str = page.GetText("NameTextBox");
-					
 					// The view state is captured at the moment OK is pressed.
-					recording.Favorites.Add(str, view.GetMemoryStream());
+					recording.Favorites.Add(page.GetText("NameTextBox"), view.GetMemoryStream());
 
 					e.Dialog.CloseModal(MessageResultEnum.Ok);
 				}

@@ -77,8 +77,7 @@ namespace MelriNo.Recording.Forms
 
 		public MessageResultEnum ShowModal()
 		{
-			MessageResultEnum result = baseDialog.ShowModal();
-			return result;
+			return baseDialog.ShowModal();
 		}
 	}
 }

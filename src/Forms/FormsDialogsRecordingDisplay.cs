@@ -105,7 +105,7 @@ namespace MelriNo.Recording.Forms
         canvas.ForeGroundColor = 0x808080;
         // Each cell box starts 3 past x and is 3 wider than its text, while x advances by width +
         // 6. For a 40-wide column the box spans 3 to 46 and the next column starts at 46.
-        canvas.DrawFilledRectangle((float)(x + 3), y, columnsWidth[columnIndex] + 3, rowHeigth);
+        canvas.DrawFilledRectangle(x + 3, y, columnsWidth[columnIndex] + 3, rowHeigth);
         canvas.ForeGroundColor = 0x000000;
         canvas.DrawText(x + 3, y, columnsWidth[columnIndex] + 3, rowHeigth, tableView.GetCaptionAndUnit(columnIndex));
         x += columnsWidth[columnIndex] + 6;
@@ -130,7 +130,7 @@ namespace MelriNo.Recording.Forms
         for (int columnIndex = 0; columnIndex < tableView.ColumnCount; columnIndex++)
         {
           canvas.ForeGroundColor = 0xE0E0E0;
-          canvas.DrawFilledRectangle((float)(x + 3), y, columnsWidth[columnIndex] + 3, rowHeigth);
+          canvas.DrawFilledRectangle(x + 3, y, columnsWidth[columnIndex] + 3, rowHeigth);
           canvas.ForeGroundColor = 0x000000;
           canvas.DrawText(x + 3, y, columnsWidth[columnIndex] + 3, rowHeigth, tableView.GetCellAsText(rowIndex + rowOffset, columnIndex));
           x += columnsWidth[columnIndex] + 6;
@@ -142,9 +142,7 @@ namespace MelriNo.Recording.Forms
 
     public MessageResultEnum ShowModal()
     {
-      MessageResultEnum result = BaseDialog.ShowModal();
-
-      return result;
+      return BaseDialog.ShowModal();
     }
   }
 

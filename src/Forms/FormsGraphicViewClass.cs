@@ -176,8 +176,7 @@ namespace MelriNo.Recording.Forms
 
         private PointStruct GetMousePoint(MouseEventArgs e)
         {
-            PointStruct p = new PointStruct(e.X, e.Y);
-            return p;
+            return new PointStruct(e.X, e.Y);
         }
 
         private void MouseDownHandler(Object sender, MouseEventArgs e)

@@ -21,8 +21,7 @@ namespace MelriNo.Recording.Forms
     {
       this.recording = recording;
       baseDialog = new DialogClass();
-      Size size = new Size(450, 550);
-      baseDialog.StartSize = size;
+      baseDialog.StartSize = new Size(450, 550);
       baseDialog.Form.Text = Texts.RiRecordingInformation;
       baseDialog.Header.Caption = Texts.RiRecordingInformation;
       baseDialog.Header.Icon = Icons.Info_24;
@@ -90,8 +89,7 @@ namespace MelriNo.Recording.Forms
     /// </summary>
     public MessageResultEnum ShowModal()
     {
-      MessageResultEnum result = baseDialog.ShowModal();
-      return result;
+      return baseDialog.ShowModal();
     }
 
   }

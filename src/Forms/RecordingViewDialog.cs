@@ -392,8 +392,7 @@ namespace MelriNo.Recording.Forms
 
         void XyGraphicClick(PageClass sender, PageEventArgs e)
         {
-            bool xy = sender.GetChecked("XyGraphic");
-            sender.SetEnabled("XChannel", xy);
+            sender.SetEnabled("XChannel", sender.GetChecked("XyGraphic"));
         }
 
         void TimeModeChanged(PageClass sender, PageEventArgs e)
@@ -480,8 +479,7 @@ namespace MelriNo.Recording.Forms
 
             if (showCompleteSettings && view.Common.MetaData.HasMinMaxValues)
             {
-                int value = page.GetSelectedIndex("ShowMinMax");
-                channel.MinMaxValues = (MinMaxVisibleEnum)value;
+                channel.MinMaxValues = (MinMaxVisibleEnum)page.GetSelectedIndex("ShowMinMax");
             }
         }
 
@@ -515,9 +513,7 @@ namespace MelriNo.Recording.Forms
                 // In automatic mode the stored format and decimals are left unchanged.
                 if (!time.Automatic)
                 {
-                    int timeSpanFormat = page.GetSelectedIndex("TimeFormat");
-
-                    time.TimeSpanFormat = (TimeSpanFormatEnum)timeSpanFormat;
+                    time.TimeSpanFormat = (TimeSpanFormatEnum)page.GetSelectedIndex("TimeFormat");
                     time.Decimals = page.GetSelectedIndex("TimeFormatDecimals");
                 }
             }
@@ -529,8 +525,7 @@ namespace MelriNo.Recording.Forms
             {
                 if (view.Common.MetaData.HasMinMaxValues)
                 {
-                    int value = page.GetSelectedIndex("CommonShowMinMax");
-                    view.Common.MinMaxValues = (MinMaxVisibleEnum)value;
+                    view.Common.MinMaxValues = (MinMaxVisibleEnum)page.GetSelectedIndex("CommonShowMinMax");
                 }
             }
 

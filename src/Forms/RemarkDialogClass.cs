@@ -126,8 +126,7 @@ namespace MelriNo.Recording.Forms
 
 
 				// The time is shown for RecordNumber1 of the remark.
-				string str = recordingView.Time.ValueToString(recordingView.Time.GetValue(remark.RecordNumber1), true);
-				page.SetText("TimeTextBox", str);
+				page.SetText("TimeTextBox", recordingView.Time.ValueToString(recordingView.Time.GetValue(remark.RecordNumber1), true));
 
 
 				page.SetSelectedIndex("ChannelOptionComboListBox", (int)remark.ChannelOption);
@@ -156,10 +155,8 @@ namespace MelriNo.Recording.Forms
 
 		private bool ValidateData()
 		{
-			ResultClass result = true;
-
 			// Text may be empty and up to 81 characters.
-			result = Validator.ValidateInputLength(page.GetText("TextMultilineTextBox"), 0, 81);
+			ResultClass result = Validator.ValidateInputLength(page.GetText("TextMultilineTextBox"), 0, 81);
 
 			page.SetError("TextMultilineTextBox", "", result.ErrorMessage);
 

@@ -96,7 +96,7 @@ namespace MelriNo.Recording.Attachments.Forms
                         ResultClass result = FileUtilities.WriteMemoryStream(tempFile, attachments[0].Content);
                         if (result)
                         {
-                            Process.Start((string)tempFile);
+                            Process.Start(tempFile);
                         }
                         else
                         {
@@ -116,7 +116,7 @@ namespace MelriNo.Recording.Attachments.Forms
                 
                 if (attachments.Count == 1)
                 {
-                    PathClass file = (PathClass)GetAttachmentFileName(attachments[0].Name);
+                    PathClass file = GetAttachmentFileName(attachments[0].Name);
                     // The prompt starts in the last single-save folder. On first use this is the
                     // empty default read from settings.
                     file = file.ReplaceDirectory(defaultSaveFolder);
@@ -138,7 +138,7 @@ namespace MelriNo.Recording.Attachments.Forms
                 {
                     // Several attachments go into one chosen folder, each under its own file name.
                     // The folder starts from the last multi-save choice.
-                    PathClass file = MelriNo.Forms.StandardWindows.PromptForFolder((string)defaultMultiSaveFolder, "");
+                    PathClass file = MelriNo.Forms.StandardWindows.PromptForFolder(defaultMultiSaveFolder, "");
 
                     if (!MelriNo.Io.PathClass.IsNullOrEmpty(file))
                     {
@@ -183,7 +183,7 @@ namespace MelriNo.Recording.Attachments.Forms
                                 // Only the file that hit the size limit is reported. The files
                                 // after it in the selection are neither added nor listed, because
                                 // the loop stops here.
-                                notAdded.Add((PathClass)files[scan].FileName);
+                                notAdded.Add(files[scan].FileName);
                                 break;
                             }
                         }
@@ -207,7 +207,7 @@ namespace MelriNo.Recording.Attachments.Forms
                         builder.AppendLine();
                         for (int scan = 0; scan < notAdded.Count; scan++)
                         {
-                            builder.AppendLine((string)notAdded[scan]);
+                            builder.AppendLine(notAdded[scan]);
                         }
                         StandardWindows.ShowMessage(MessageIconEnum.Warning, Texts.AdErrorAddCaption, 
                             builder.ToString(), MessageButtonsEnum.Ok);
@@ -275,8 +275,8 @@ namespace MelriNo.Recording.Attachments.Forms
         private void WriteToApplicationSettings()
         {
             ApplicationSettings.Ini.SelectSection("AttachmentsDialog");
-            ApplicationSettings.Ini.WriteString("DefaultMultiSaveFolder", (string)defaultMultiSaveFolder);
-            ApplicationSettings.Ini.WriteString("DefaultSaveFolder", (string)defaultSaveFolder);
+            ApplicationSettings.Ini.WriteString("DefaultMultiSaveFolder", defaultMultiSaveFolder);
+            ApplicationSettings.Ini.WriteString("DefaultSaveFolder", defaultSaveFolder);
         }
 
         private void ReadFromApplicationSettings()
@@ -284,8 +284,8 @@ namespace MelriNo.Recording.Attachments.Forms
             ApplicationSettings.Ini.SelectSection("AttachmentsDialog");
             // A missing entry yields an empty path, which the save prompts receive as their
             // starting folder.
-            defaultMultiSaveFolder = (PathClass)ApplicationSettings.Ini.ReadString("DefaultMultiSaveFolder", "");
-            defaultSaveFolder = (PathClass)ApplicationSettings.Ini.ReadString("DefaultSaveFolder", "");
+            defaultMultiSaveFolder = ApplicationSettings.Ini.ReadString("DefaultMultiSaveFolder", "");
+            defaultSaveFolder = ApplicationSettings.Ini.ReadString("DefaultSaveFolder", "");
         }
 
     }

@@ -190,7 +190,7 @@ namespace MelriNo.Recording.Export.Forms
             PathClass directoryName = StandardWindows.PromptForFolder(sender.GetText("ExportFolderTextBox"), Texts.SelectExportSaveDirectory);
             if (!PathClass.IsNullOrEmpty(directoryName))
             {
-                sender.SetText("ExportFolderTextBox", (string)directoryName);
+                sender.SetText("ExportFolderTextBox", directoryName);
             }
         }
 
@@ -222,7 +222,7 @@ namespace MelriNo.Recording.Export.Forms
                     {
                         //--- Open file dialog ---
                         PathClass fileName = StandardWindows.PromptForSave(
-                            (PathClass)((string)exportSettings.Path + (documentManager.SelectedDocument as RecordingClass).FilePath.FileNameWithoutExtension),
+                            (string)exportSettings.Path + (documentManager.SelectedDocument as RecordingClass).FilePath.FileNameWithoutExtension,
                             exportSettings.Extension,
                             string.Format(Texts.EdFilter, exportSettings.Extension, exportSettings.Extension));
 
@@ -237,7 +237,7 @@ namespace MelriNo.Recording.Export.Forms
                     {
                         // Relies on UpdateData having ended Path with a backslash. For example,
                         // "C:\Data\" + "run1" + "." + "txt" gives "C:\Data\run1.txt".
-                        PathClass fileName = (PathClass)((string)exportSettings.Path + (documentManager.SelectedDocument as RecordingClass).FilePath.FileNameWithoutExtension + "." + exportSettings.Extension);
+                        PathClass fileName = (string)exportSettings.Path + (documentManager.SelectedDocument as RecordingClass).FilePath.FileNameWithoutExtension + "." + exportSettings.Extension;
 
                         if (FileUtilities.Exists(fileName))
                         {
@@ -327,7 +327,7 @@ namespace MelriNo.Recording.Export.Forms
 
             // Path can hold a full file name after the save prompt, so only its directory is
             // shown.
-            page.SetText("ExportFolderTextBox", (string)exportSettings.Path.Directory);
+            page.SetText("ExportFolderTextBox", exportSettings.Path.Directory);
             page.SetSelectedIndex("FileNameComboListBox", (int)exportSettings.FileNameSettings);
         }
 
@@ -382,7 +382,7 @@ namespace MelriNo.Recording.Export.Forms
             {
                 directoryName += "\\";
             }
-            exportSettings.Path = (PathClass)directoryName;
+            exportSettings.Path = directoryName;
 
             exportSettings.Extension = page.GetText("FileExtensionTextBox");
 
@@ -473,7 +473,7 @@ namespace MelriNo.Recording.Export.Forms
             // passes.
             if (index == -1)
             {
-                if ((bool)ParseExtensions.TryParseInt32(page.GetText("ColumnWidthComboBox"), out columnWidth, false))
+                if (ParseExtensions.TryParseInt32(page.GetText("ColumnWidthComboBox"), out columnWidth, false))
                 {
                     page.ClearError("ColumnWidthComboBox");
                 }
@@ -492,10 +492,10 @@ namespace MelriNo.Recording.Export.Forms
             {
                 page.ClearError("ExportFolderTextBox");
 
-                PathClass directory = (PathClass)page.GetText("ExportFolderTextBox");
-                result = Validator.ValidateDirectory((string)directory);
+                PathClass directory = page.GetText("ExportFolderTextBox");
+                result = Validator.ValidateDirectory(directory);
                 page.SetError("ExportFolderTextBox", "", result.ErrorMessage);
-                if ((bool)result)
+                if (result)
                 {
                     if (!DirectoryUtilities.Exists(directory))
                     {
@@ -506,7 +506,7 @@ namespace MelriNo.Recording.Export.Forms
                         if (messageResult == MessageResultEnum.Yes)
                         {
                             result = DirectoryUtilities.CreateDirectory(directory);
-                            if (!(bool)result)
+                            if (!result)
                             {
                                 page.SetError("ExportFolderTextBox", "", Texts.CouldNotCreateDirectory);
                             }

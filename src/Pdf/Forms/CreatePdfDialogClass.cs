@@ -275,7 +275,6 @@ namespace MelriNo.Recording.Pdf.Forms {
         bool hasRemark = recording.Remarks.Count > 0;
         ret.InsertCheckBox("RemarksCheckBox", Texts.Remarks, ((pdfParts & RecordingPdfPartEnum.Remarks) == RecordingPdfPartEnum.Remarks) && hasRemark);
         ret.SetEnabled("RemarksCheckBox", hasRemark);
-        TableClass tableClass = new TableClass(recording.ViewManager.SelectedView, false);
         ret.InsertCheckBox("TableCheckBox", Texts.Table, (pdfParts & RecordingPdfPartEnum.Table) == RecordingPdfPartEnum.Table);
         ret.InsertCheckBox("FavoritesCheckBox", Texts.FavoriteGraphicView, (pdfParts & RecordingPdfPartEnum.Favorites) == RecordingPdfPartEnum.Favorites);
       }
@@ -331,7 +330,7 @@ namespace MelriNo.Recording.Pdf.Forms {
       ApplicationSettings.Ini.SelectSection(sectionName);
       PathClass currentFolder;
       DirectoryUtilities.GetCurrentDirectory(out currentFolder);
-      folder = (PathClass) ApplicationSettings.Ini.ReadString(prefix + "Folder", currentFolder);
+      folder = ApplicationSettings.Ini.ReadString(prefix + "Folder", currentFolder);
       fileNameIndex = ApplicationSettings.Ini.ReadInt32(prefix + "FileName", 0);
       showPdf = ApplicationSettings.Ini.ReadBoolean(prefix + "ShowPdf", true);
       pdfParts = ApplicationSettings.Ini.ReadEnum<RecordingPdfPartEnum>(prefix + "PdfParts", RecordingPdfPartEnum.Summary | RecordingPdfPartEnum.Graphic);

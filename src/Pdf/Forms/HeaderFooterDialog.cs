@@ -92,7 +92,7 @@ namespace MelriNo.Recording.Pdf.Forms
             // reappears if the type is switched back.
             if (this.currentPart.PartType == HeaderFooterPartTypeEnum.UserGraphic)
             {
-                this.currentPart.UserGraphic = (PathClass)page.GetText("UserGraphicTextBox");
+                this.currentPart.UserGraphic = page.GetText("UserGraphicTextBox");
             }
             else if (this.currentPart.PartType == HeaderFooterPartTypeEnum.UserText)
             {
@@ -108,13 +108,13 @@ namespace MelriNo.Recording.Pdf.Forms
             if (partType == HeaderFooterPartTypeEnum.UserGraphic)
             {
                 string filename = page.GetText("UserGraphicTextBox").Trim();
-                ResultClass result = (ResultClass)true;
+                ResultClass result = true;
 
                 // An empty name skips every check and is accepted.
                 if (filename != "")
                 {
                     // check filename, directory and extensions
-                    PathClass path = (PathClass)filename;
+                    PathClass path = filename;
 
                     // Checks run in order: name, directory, extension, then existence. Only the
                     // first failure is reported, and existence is checked only when the extension
@@ -123,7 +123,7 @@ namespace MelriNo.Recording.Pdf.Forms
                     {
                         result.ErrorMessage = Texts.HfdErrorUgFilename;
                     }
-                    else if (!PathClass.IsValidDirectory((string)path.Directory))
+                    else if (!PathClass.IsValidDirectory(path.Directory))
                     {
                         result.ErrorMessage = Texts.HfdErrorUgDirectory;
                     }
@@ -206,7 +206,7 @@ namespace MelriNo.Recording.Pdf.Forms
             // Enum to index; this follows the same ordering rule as the cast in
             // UpdateDetailPageData.
             this.detailPage.SetSelectedIndex("DisplayComboListBox", (int)part.PartType);
-            this.detailPage.SetText("UserGraphicTextBox", (string)part.UserGraphic);
+            this.detailPage.SetText("UserGraphicTextBox", part.UserGraphic);
             this.detailPage.SetText("UserTextMultilineTextBox", part.UserText);
         }
 
@@ -286,7 +286,7 @@ namespace MelriNo.Recording.Pdf.Forms
 
         private void LoadUserGraphicButtonClick(PageClass sender, PageEventArgs e)
         {
-            PathClass path = (PathClass)sender.GetText("UserGraphicTextBox");
+            PathClass path = sender.GetText("UserGraphicTextBox");
             PathClass filename;
 
             if (!PathClass.IsNullOrEmpty(path))
@@ -305,7 +305,7 @@ namespace MelriNo.Recording.Pdf.Forms
             // An empty result leaves the existing path in the text box.
             if (!PathClass.IsNullOrEmpty(filename))
             {
-                sender.SetText("UserGraphicTextBox", (string)filename);
+                sender.SetText("UserGraphicTextBox", filename);
             }
         }
 
@@ -313,8 +313,8 @@ namespace MelriNo.Recording.Pdf.Forms
         {
             // Indices 1 and 2 are the user graphic and user text entries of
             // displayComboListBoxItems. Every other choice hides both subpanels.
-            this.detailPage.SetVisibility("UserGraphicSubpanel", sender.GetSelectedIndex(e.Name) == 1);
-            this.detailPage.SetVisibility("UserTextSubpanel", sender.GetSelectedIndex(e.Name) == 2);
+            this.detailPage.SetVisibility("UserGraphicSubpanel", sender.GetSelectedIndex(e.Name) == (int)HeaderFooterPartTypeEnum.UserGraphic);
+            this.detailPage.SetVisibility("UserTextSubpanel", sender.GetSelectedIndex(e.Name) == (int)HeaderFooterPartTypeEnum.UserText);
         }
         #endregion
 

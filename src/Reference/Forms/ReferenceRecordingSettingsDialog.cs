@@ -138,7 +138,7 @@ namespace MelriNo.Recording.Reference.Forms
 
             if (!PathClass.IsNullOrEmpty(filename))
             {
-                UpdateReferenceRecording((string)filename);
+                UpdateReferenceRecording(filename);
 
                 // UpdateReferenceRecording only handles the apply button; this button needs the
                 // same check against the new path.
@@ -154,7 +154,7 @@ namespace MelriNo.Recording.Reference.Forms
             // Check-box state is stored first so the settings hold the user's current choices when
             // the reference changes.
             this.UpdateData();
-            this.UpdateReferenceRecording((string)this.currentRecording.FilePath);
+            this.UpdateReferenceRecording(this.currentRecording.FilePath);
             this.manager.SetReferenceRecording(this.currentRecording);
         }
 
