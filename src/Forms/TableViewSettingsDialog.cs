@@ -42,9 +42,8 @@ namespace MelriNo.Recording.Forms
                 this.page.InsertCaptionLabel("TimeModeCaption", Texts.RvdTimeMode);
                 this.page.SetWidthGroup("CaptionLabels");
 
-                int mode = this.view.Time.Absolute ? 1 : 0;
                 this.page.InsertComboListBox<string>("TimeMode",
-                    mode, 20, new List<string>(){Texts.RunningTime,Texts.DateTime});
+                    this.view.Time.Absolute ? 1 : 0, 20, new List<string>(){Texts.RunningTime,Texts.DateTime});
                 this.page.AddIndexChangedEvent(this.TimeFormatModeChanged);
                 this.page.Stretch();
             }
@@ -53,9 +52,8 @@ namespace MelriNo.Recording.Forms
             this.page.SetWidthGroup("CaptionLabels");
             // Index 0 means automatic formatting, 1 means the manual format and decimals below
             // apply.
-            int index = this.view.Time.Automatic ? 0 : 1;
             this.page.InsertComboListBox<string>("TimeFormatMode",
-                index, 20,
+                this.view.Time.Automatic ? 0 : 1, 20,
                 new string[]{Texts.RvdTimeFormat0, Texts.RvdTimeFormat1});
             this.page.AddIndexChangedEvent(this.TimeFormatModeChanged);
             this.page.Stretch();
@@ -64,9 +62,8 @@ namespace MelriNo.Recording.Forms
             this.page.SetWidthGroup("CaptionLabels");
             // The combo index is the TimeSpanFormatEnum value, so GetTimeSpanFormatList must list
             // formats in enum order.
-            int selection = (int)this.view.Time.TimeSpanFormat;
             this.page.InsertComboListBox<string>("TimeFormat",
-                selection,
+                (int)this.view.Time.TimeSpanFormat,
                 20,
                 ValueUtilities.GetTimeSpanFormatList());
             this.page.Stretch();

@@ -202,9 +202,7 @@ namespace MelriNo.Recording.Import.Forms
 			page.SetError("othersTxt", "", lengthResult.ErrorMessage);
 			if (lengthResult)
 			{
-				char[] c = text.ToCharArray(0, 1);
-
-				page.SetHiddenData<char>("othersButton", c[0]);
+				page.SetHiddenData<char>("othersButton", text[0]);
 
 				// If "other" is already checked, its handler is called directly with the new
 				// character. Otherwise the button is checked instead.
@@ -422,8 +420,6 @@ namespace MelriNo.Recording.Import.Forms
 
 				// Every raw line gets the widest width and the tallest height found. Lines are
 				// stacked from (5,5) with 5 px gaps.
-				float mWidth = maxWidth;
-				float mHeight = maxHeight;
 				float mX = 5;
 				float mY = 5;
 
@@ -432,8 +428,8 @@ namespace MelriNo.Recording.Import.Forms
 				for (int i = 0; i < csvCount; i++)
 				{
 					e.Canvas.TextAlignment = AlignmentEnum.TopLeft;
-					e.Canvas.DrawText(mX, mY, mWidth, mHeight, importedRecording.CsvData[i]);
-					mY = mY + mHeight + 5;
+					e.Canvas.DrawText(mX, mY, maxWidth, maxHeight, importedRecording.CsvData[i]);
+					mY = mY + maxHeight + 5;
 				}
 			}
 		}
