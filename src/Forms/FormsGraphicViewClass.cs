@@ -119,20 +119,20 @@ namespace MelriNo.Recording.Forms
                         case GraphicToolEnum.ZoomOut:
                             this.pictureBox.Cursor = converter.ConvertFrom(Resources.Zoom) as Cursor;
                             break;
-                        case GraphicToolEnum.Track:
+                        case GraphicToolEnum.Ruler:
                             if (!this.recordingView.Common.XyGraphic)
                             {
                                 this.pictureBox.Cursor = converter.ConvertFrom(Resources.Track) as Cursor;
                             }
                             break;
-                        case GraphicToolEnum.DifTrack:
+                        case GraphicToolEnum.Caliper:
                             if (!this.recordingView.Common.XyGraphic)
                             {
                                 this.pictureBox.Cursor = converter.ConvertFrom(Resources.DifTrack) as Cursor;
                             }
                             break;
                         case GraphicToolEnum.Panorama:
-                        case GraphicToolEnum.Drag:
+                        case GraphicToolEnum.Move:
                             this.pictureBox.Cursor = converter.ConvertFrom(Resources.hand) as Cursor;
                             break;
                         default:

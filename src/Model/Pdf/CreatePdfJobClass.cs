@@ -254,7 +254,7 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
                 if (tracker != null)
                 {
                     chart.Tracker = tracker;
-                    chart.SetGraphicTool(tracker.Record2 >= 0 ? GraphicToolEnum.DifTrack : GraphicToolEnum.Track);
+                    chart.SetGraphicTool(tracker.Record2 >= 0 ? GraphicToolEnum.Caliper : GraphicToolEnum.Ruler);
                 }
                 chart.Paint(new FormsCanvasClass(graphics, null, size));
                 graphics.Dispose();

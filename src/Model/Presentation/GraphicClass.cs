@@ -8,20 +8,17 @@ using MelriNo.Recording.View;
 namespace MelriNo.Recording.Presentation
 {
     /// <summary>
-    /// The chart tools. Ruler, Caliper and Move are the viewer's names for Track, DifTrack and Drag.
+    /// The chart tools.
     /// </summary>
     public enum GraphicToolEnum
     {
         None,
         ZoomIn,
         ZoomOut,
-        Track,
-        DifTrack,
+        Ruler,
+        Caliper,
         Panorama,
-        Drag,
-        Ruler = Track,
-        Caliper = DifTrack,
-        Move = Drag
+        Move
     }
 
     /// <summary>
@@ -116,7 +113,7 @@ namespace MelriNo.Recording.Presentation
             get
             {
                 return !Xy && recordingView.Recording.RecordCount > 0
-                    && (graphicToolMode == GraphicToolEnum.Track || graphicToolMode == GraphicToolEnum.DifTrack);
+                    && (graphicToolMode == GraphicToolEnum.Ruler || graphicToolMode == GraphicToolEnum.Caliper);
             }
         }
 
@@ -150,7 +147,7 @@ namespace MelriNo.Recording.Presentation
         public void SetGraphicTool(GraphicToolEnum mode)
         {
             graphicToolMode = mode;
-            tracker.MouseIsOverDeltaBar &= mode == GraphicToolEnum.DifTrack;
+            tracker.MouseIsOverDeltaBar &= mode == GraphicToolEnum.Caliper;
             SetCursor();
             Refresh();
         }
@@ -167,13 +164,13 @@ namespace MelriNo.Recording.Presentation
                 return;
             }
             downPoint = movePoint = point;
-            if (graphicToolMode == GraphicToolEnum.Drag || graphicToolMode == GraphicToolEnum.Panorama)
+            if (graphicToolMode == GraphicToolEnum.Move || graphicToolMode == GraphicToolEnum.Panorama)
             {
                 // One step for the whole move: the view is edited while the mouse moves.
                 moving = true;
                 recordingView.BeginEdit();
             }
-            else if (graphicToolMode == GraphicToolEnum.DifTrack && Tracking && !tracker.MouseIsOverDeltaBar)
+            else if (graphicToolMode == GraphicToolEnum.Caliper && Tracking && !tracker.MouseIsOverDeltaBar)
             {
                 tracker.Record1 = tracker.Record2 = RecordAt(point.X);
                 Refresh();
@@ -185,8 +182,8 @@ namespace MelriNo.Recording.Presentation
             movePoint = point;
             if (downPoint == null)
             {
-                tracker.MouseIsOverDeltaBar = graphicToolMode == GraphicToolEnum.DifTrack && bar.Contains(point.X, point.Y);
-                if (graphicToolMode == GraphicToolEnum.Track && Tracking && IsMouseOverGraphs(point))
+                tracker.MouseIsOverDeltaBar = graphicToolMode == GraphicToolEnum.Caliper && bar.Contains(point.X, point.Y);
+                if (graphicToolMode == GraphicToolEnum.Ruler && Tracking && IsMouseOverGraphs(point))
                 {
                     tracker.Record1 = RecordAt(point.X);
                     Refresh();
@@ -199,7 +196,7 @@ namespace MelriNo.Recording.Presentation
                 downPoint = point;
                 Refresh();
             }
-            else if (graphicToolMode == GraphicToolEnum.DifTrack && Tracking)
+            else if (graphicToolMode == GraphicToolEnum.Caliper && Tracking)
             {
                 if (tracker.MouseIsOverDeltaBar)
                 {
@@ -364,7 +361,7 @@ namespace MelriNo.Recording.Presentation
             if (Tracking)
             {
                 TrackLine(canvas, shown, tracker.Record1, -1);
-                if (graphicToolMode == GraphicToolEnum.DifTrack && Math.Min(tracker.Record1, tracker.Record2) >= 0)
+                if (graphicToolMode == GraphicToolEnum.Caliper && Math.Min(tracker.Record1, tracker.Record2) >= 0)
                 {
                     TrackLine(canvas, shown, tracker.Record2, tracker.Record1);
                     double t1 = Time.GetValue(tracker.Record1), t2 = Time.GetValue(tracker.Record2);
