@@ -98,7 +98,7 @@ namespace MelriNo.Recording.Tests
         private static List<string> Lines(Control box)
         {
             List<string> lines = new List<string>();
-            using (Bitmap bitmap = Draw(box))
+            using (Bitmap bitmap = Ui.Draw(box))
             {
                 string line = "";
                 for (int y = 0; y <= bitmap.Height; y++)
@@ -117,7 +117,7 @@ namespace MelriNo.Recording.Tests
         /// <summary>The width of the first column's grey header cell.</summary>
         private static int TimeColumnWidth(Control box)
         {
-            using (Bitmap bitmap = Draw(box))
+            using (Bitmap bitmap = Ui.Draw(box))
             {
                 int x = 0;
                 while (bitmap.GetPixel(x, 0) == bitmap.GetPixel(0, 0))
@@ -126,13 +126,6 @@ namespace MelriNo.Recording.Tests
                 }
                 return x;
             }
-        }
-
-        private static Bitmap Draw(Control box)
-        {
-            Bitmap bitmap = new Bitmap(box.Width, box.Height);
-            box.DrawToBitmap(bitmap, new Rectangle(0, 0, box.Width, box.Height));
-            return bitmap;
         }
     }
 }

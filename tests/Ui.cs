@@ -181,13 +181,22 @@ namespace MelriNo.Recording.Tests
         }
 
         /// <summary>
+        /// The control's picture as it is drawn on screen.
+        /// </summary>
+        public static Bitmap Draw(Control control)
+        {
+            Bitmap bitmap = new Bitmap(control.Width, control.Height);
+            control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
+            return bitmap;
+        }
+
+        /// <summary>
         /// The lowest row of a control's picture that holds a dark pixel, or -1.
         /// </summary>
         public static int LowestInk(Control control)
         {
-            using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+            using (Bitmap bitmap = Draw(control))
             {
-                control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
                 for (int y = bitmap.Height - 1; y >= 0; y--)
                 {
                     for (int x = 0; x < bitmap.Width; x++)

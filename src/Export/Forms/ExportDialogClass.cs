@@ -400,7 +400,7 @@ namespace MelriNo.Recording.Export.Forms
             // TDMS disables every text-related option.
             if (page.GetSelectedIndex("DataFormatComboListBox") == (int)DataFormatEnum.Tdms)
             {
-                enabled = !(page.GetSelectedIndex("DataFormatComboListBox") == (int)DataFormatEnum.Tdms);
+                enabled = false;
                 page.SetEnabled("QuotationComboBox", enabled);
                 page.SetEnabled("DelimiterComboBox", enabled);
                 page.SetEnabled("ColumnWidthComboBox", enabled);

@@ -236,10 +236,7 @@ namespace MelriNo.Recording.Presentation.Pdf.Jobs
 
         /// <summary>
         /// Draws the view's chart as an image over the content's width: painted as on a screen of
-        /// 96 dpi, at twice that resolution.
-        /// </summary>
-        /// <summary>
-        /// Draws the view's chart, with the ruler or caliper where a tracker is handed in.
+        /// 96 dpi, at twice that resolution, with the ruler or caliper where a tracker is handed in.
         /// </summary>
         private void Chart(RecordingViewClass view, TrackerClass tracker)
         {
